@@ -1,0 +1,108 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace MEdiaSpaceCore
+{
+    public class CustomForm : Form
+    {
+        protected delegate void SetControlText(Control control, string text);
+        protected delegate void SetPictureBoxImage(PictureBox pbox, Image image);
+        protected delegate void SetControlEnbabled(Control control, bool enabled);
+        protected delegate void SetControlFocus(Control control);
+
+        protected void DisplayImageInPictureBox(PictureBox pbox, Image image)
+        {
+            // Marshal to UI thread
+            if (pbox.InvokeRequired)
+            {
+                SetPictureBoxImage d = new SetPictureBoxImage(DisplayImageInPictureBox);
+                BeginInvoke(d, new object[] { pbox, image });
+                return;
+            }
+
+            if (pbox == null || pbox.Height == 0)
+                return;
+
+            if (image == null || image.Height == 0)
+            {
+                // Just clear the picture box
+                pbox.Image = null;
+                return;
+            }
+
+            // Set ratios
+            double boxRatio = (double)pbox.Width / (double)pbox.Height;
+            double imageRatio = (double)image.Width / (double)image.Height;
+            int newWidth, newHeight;
+
+            // Adjust image to fit in new picture box
+            if (imageRatio < boxRatio)
+            {
+                newWidth = (int)(imageRatio * pbox.Height);
+                newHeight = pbox.Height;
+            }
+            else
+            {
+                newWidth = pbox.Width;
+                newHeight = (int)(pbox.Width / imageRatio);
+            }
+
+            // Create new image for this graphics pbox
+            Image newImage = new Bitmap(newWidth, newHeight);
+            Graphics graph = Graphics.FromImage(newImage);
+
+            // Draw new scaled image
+            graph.DrawImage(image, new Rectangle(0, 0, newWidth, newHeight), new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
+            graph.Dispose();
+
+            // Stick new image to the picture box
+            pbox.Image = newImage;
+        }
+
+        protected void DisplayTextInControl(Control control, String text)
+        {
+            // Marshal to UI thread
+            if (control.InvokeRequired)
+            {
+                SetControlText d = new SetControlText(DisplayTextInControl);
+                BeginInvoke(d, new object[] { control, text });
+                return;
+            }
+
+            // Display text message in a control
+            control.Text = text;
+
+            // If it's a text control, move to the bottom
+            if (control is TextBox && ((TextBox)control).Multiline)
+            {
+                ((TextBox)control).Select(control.Text.Length, 0);
+                ((TextBox)control).ScrollToCaret();
+            }
+        }
+
+        protected void EnableControl(Control control, bool enabled)
+        {
+            // Marshal to UI thread
+            if (control.InvokeRequired)
+            {
+                SetControlEnbabled d = new SetControlEnbabled(EnableControl);
+                BeginInvoke(d, new object[] { control, enabled });
+                return;
+            }
+            control.Enabled = enabled;
+        }
+
+        protected void FocusOnControl(Control control)
+        {
+            // Marshal to UI thread
+            if (control.InvokeRequired)
+            {
+                SetControlFocus d = new SetControlFocus(FocusOnControl);
+                BeginInvoke(d, new object[] { control });
+                return;
+            }
+            control.Focus();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace MEdiaSpaceCore
+{
+    [Serializable]
+    internal class ValuePacket
+    {
+        public string key;
+        public object value;
+
+        public ValuePacket(string key, object value)
+        {
+            this.key = key;
+            this.value = value;
+        }
+    }
+}
