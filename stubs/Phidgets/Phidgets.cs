@@ -1,0 +1,70 @@
+// Stand-in for the MeldaRel.Phidgets library (the interface kit device as Home calls it): only the
+// members HomeWindow calls, over the simulated kit of SimulatedKit.cs.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+
+namespace MeldaRel.Phidgets
+{
+    public class BitStateChangeEventArgs : EventArgs
+    {
+        public readonly int Index;
+        public readonly bool State;
+
+        public BitStateChangeEventArgs(int index, bool state)
+        {
+            Index = index;
+            State = state;
+        }
+    }
+
+    public class IndexSensorChangeEventArgs : EventArgs
+    {
+        public readonly int Index;
+        public readonly int Value;
+
+        public IndexSensorChangeEventArgs(int index, int value)
+        {
+            Index = index;
+            Value = value;
+        }
+    }
+
+    public delegate void BitStateChangeEventHandler(object sender, BitStateChangeEventArgs e);
+    public delegate void IndexSensorChangeEventHandler(object sender, IndexSensorChangeEventArgs e);
+
+    public class InterfaceKit : Component
+    {
+        private readonly SimulatedKit kit;
+        private readonly List<int> filterSerialNumbers = new List<int>();
+
+        public event EventHandler Attach;
+        public event EventHandler Detach;
+        public event BitStateChangeEventHandler InputChange;
+        public event IndexSensorChangeEventHandler SensorChange;
+
+        public InterfaceKit()
+        {
+            kit = new SimulatedKit(this,
+                delegate(object sender, EventArgs e) { if (Attach != null) Attach(sender, e); },
+                delegate(int index, bool state) { if (InputChange != null) InputChange(this, new BitStateChangeEventArgs(index, state)); },
+                delegate(int index, int value) { if (SensorChange != null) SensorChange(this, new IndexSensorChangeEventArgs(index, value)); });
+        }
+
+        public bool AutoAttach
+        {
+            get { return kit.AutoAttach; }
+            set { kit.AutoAttach = value; }
+        }
+
+        public List<int> FilterSerialNumbers { get { return filterSerialNumbers; } }
+
+        public bool Attached { get { return kit.Attached; } }
+
+        protected override void Dispose(bool disposing)
+        {
+            kit.Detach();
+            base.Dispose(disposing);
+        }
+    }
+}
