@@ -12,6 +12,24 @@ namespace MEdiaSpaceCore
 
         public event CallConnectedHandler CallConnected;
         public event CallingAvailableHandler CallingAvailable;
+        public event AudioStatusChangedHandler AudioStatusChanged;
+        public event CallAttachingHandler CallAttaching;
+        public event CallIncomingHandler CallIncoming;
+
+        public AudioWrapper() : this(null) { }
+
+        public AudioWrapper(string sinkUsername)
+        {
+            _sinkUsername = sinkUsername;
+            _skypeObject.CallStatus += new CallStatusHandler(_skypeObject_CallStatus);
+            _skypeObject.UserStatus += new UserStatusHandler(_skypeObject_UserStatus);
+        }
+
+        public string TargetHandle
+        {
+            get { return _sinkUsername; }
+            set { _sinkUsername = value; }
+        }
 
         public string CurrentHandle()
         {
@@ -50,6 +68,8 @@ namespace MEdiaSpaceCore
             // Inform the UI we are starting a call
             if (CallingAvailable != null)
                 CallingAvailable(false);
+            if (CallAttaching != null)
+                CallAttaching(true);
 
             // Call the user
             try
@@ -61,6 +81,8 @@ namespace MEdiaSpaceCore
                 MessageBox.Show("Couldn't connect to the Skype user \"" + _sinkUsername + "\"", "Skype Wrapper Error");
                 if (CallingAvailable != null)
                     CallingAvailable(true);
+                if (CallAttaching != null)
+                    CallAttaching(false);
                 Reconnect();
             }
         }
@@ -89,6 +111,8 @@ namespace MEdiaSpaceCore
             {
                 // Save a pointer to the incoming call...
                 _skypeCall = pCall;
+                if (CallIncoming != null)
+                    CallIncoming();
                 // ...and answer it immediately
                 _skypeCall.Answer();
             }
@@ -97,20 +121,28 @@ namespace MEdiaSpaceCore
                 // Call us in the UI code
                 if (CallConnected != null)
                     CallConnected(true);
+                if (AudioStatusChanged != null)
+                    AudioStatusChanged(true);
 
                 // Change the state to show we are available
                 if (CallingAvailable != null)
                     CallingAvailable(true);
+                if (CallAttaching != null)
+                    CallAttaching(false);
             }
             else if (status == TCallStatus.clsBusy || status == TCallStatus.clsCancelled || status == TCallStatus.clsFailed || status == TCallStatus.clsFinished || status == TCallStatus.clsMissed || status == TCallStatus.clsRefused)
             {
                 // Call us in the UI code
                 if (CallConnected != null)
                     CallConnected(false);
+                if (AudioStatusChanged != null)
+                    AudioStatusChanged(false);
 
                 // Change the state to show we are available
                 if (CallingAvailable != null)
                     CallingAvailable(true);
+                if (CallAttaching != null)
+                    CallAttaching(false);
 
                 _skypeCall = null;
             }
@@ -160,5 +192,8 @@ namespace MEdiaSpaceCore
 
         public delegate void CallConnectedHandler(bool talking);
         public delegate void CallingAvailableHandler(bool available);
+        public delegate void AudioStatusChangedHandler(bool talking);
+        public delegate void CallAttachingHandler(bool attaching);
+        public delegate void CallIncomingHandler();
     }
 }

@@ -1,5 +1,4 @@
 using EasyImages;
-using GTClient;
 using System;
 using System.Drawing;
 using System.Threading;

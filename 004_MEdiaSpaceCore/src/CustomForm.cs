@@ -11,6 +11,23 @@ namespace MEdiaSpaceCore
         protected delegate void SetControlEnbabled(Control control, bool enabled);
         protected delegate void SetControlFocus(Control control);
 
+        // A handler returns false when the window is not to stay minimized or maximized
+        public delegate bool FormMinimizedEventHandler(object sender, EventArgs e);
+        public delegate bool FormMaximizedEventHandler(object sender, EventArgs e);
+        public event FormMinimizedEventHandler FormMinimized;
+        public event FormMaximizedEventHandler FormMaximized;
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+
+            // Raise the event for the new state, and put the window back to normal if refused
+            if (WindowState == FormWindowState.Minimized && FormMinimized != null && !FormMinimized(this, e))
+                WindowState = FormWindowState.Normal;
+            else if (WindowState == FormWindowState.Maximized && FormMaximized != null && !FormMaximized(this, e))
+                WindowState = FormWindowState.Normal;
+        }
+
         protected void DisplayImageInPictureBox(PictureBox pbox, Image image)
         {
             // Marshal to UI thread

@@ -3,7 +3,7 @@ using System;
 namespace MEdiaSpaceCore
 {
     [Serializable]
-    internal class ValuePacket
+    public class ValuePacket
     {
         public string key;
         public object value;

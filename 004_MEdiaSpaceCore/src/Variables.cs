@@ -4,6 +4,8 @@ using System.Linq;
 
 namespace MEdiaSpaceCore {
   public class Variables {
+    public static double maxFPS = Constants.MAX_FRAMERATE;
+
     public delegate void VideoConfigurationChangeHandler(Constants.VIDEO_PROTOCOLS protocol, int compression, double frameRateSlow, double frameRateFast);
     public event VideoConfigurationChangeHandler HomeVideoConfigurationChanged = null;
     public event VideoConfigurationChangeHandler OfficeVideoConfigurationChanged = null;
