@@ -73,6 +73,7 @@ namespace MEdiaSpaceObremex
             this.chatInputBox.Name = "chatInputBox";
             this.chatInputBox.Size = new System.Drawing.Size(553, 20);
             this.chatInputBox.TabIndex = 5;
+            this.chatInputBox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.chatInputBox_KeyUp);
             // 
             // outgoingPictureBox
             // 

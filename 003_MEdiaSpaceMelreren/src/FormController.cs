@@ -152,7 +152,7 @@ namespace MEdiaSpaceMelreren
 			
 			try
 			{
-				client.Connect(System.Net.IPAddress.Parse("203.0.113.10"), port);
+				client.Connect(System.Net.IPAddress.Parse(Properties.Settings.Default.OfficeAddress), port);
 			}
 			catch (Exception ex)
 			{

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using MEdiaSpaceMelreren.Properties;
-using MEdiaSpaceMelreren.Commands;
+using MEdiaSpaceCore;
 
 namespace MEdiaSpaceMelreren {
     /// <summary>
@@ -203,7 +203,7 @@ namespace MEdiaSpaceMelreren {
         /// Handles a method call to clear the chat spool.
         /// </summary>
         public void ClearChatSpool() {
-            DisplayTextInTextBox(chatOutputBox, "");
+            DisplayTextInControl(chatOutputBox, "");
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace MEdiaSpaceMelreren {
         public void AddChatMessage(string sender, string message) {
             // The whole log is rebuilt on every message and is only emptied by ClearChatSpool. For
             // sender "A" and message "hi", this appends "A: hi" and a line break.
-            DisplayTextInTextBox(chatOutputBox, chatOutputBox.Text + sender + ": " + message + Environment.NewLine);
+            DisplayTextInControl(chatOutputBox, chatOutputBox.Text + sender + ": " + message + Environment.NewLine);
         }
 
         /// <summary>

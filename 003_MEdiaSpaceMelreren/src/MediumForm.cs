@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using MEdiaSpaceMelreren.Properties;
-using MEdiaSpaceMelreren.Commands;
+using MEdiaSpaceCore;
 
 namespace MEdiaSpaceMelreren {
     /// <summary>
@@ -186,7 +186,7 @@ namespace MEdiaSpaceMelreren {
         /// Handles a method call to clear the chat spool.
         /// </summary>
         public void ClearChatSpool() {
-            DisplayTextInTextBox(chatOutputBox, "");
+            DisplayTextInControl(chatOutputBox, "");
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace MEdiaSpaceMelreren {
             // The whole log is rebuilt from the box's current text, so it grows with every message
             // until ClearChatSpool empties it. For sender "A" and message "hi", this appends "A:
             // hi" and a line break.
-            DisplayTextInTextBox(chatOutputBox, chatOutputBox.Text + sender + ": " + message + Environment.NewLine);
+            DisplayTextInControl(chatOutputBox, chatOutputBox.Text + sender + ": " + message + Environment.NewLine);
         }
 
         /// <summary>

@@ -11,5 +11,14 @@ namespace MEdiaSpaceMelreren.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("203.0.113.10")]
+        public string OfficeAddress {
+            get {
+                return ((string)(this["OfficeAddress"]));
+            }
+        }
     }
 }
