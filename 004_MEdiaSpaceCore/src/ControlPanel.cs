@@ -47,6 +47,7 @@ namespace MEdiaSpaceCore
             // default, JPEG, stays selected. Accept writes back only 0 or 1.
             homeRawRadio.Checked = settings.homeprotocol == 0;
             interfaceKitFirstRadio.Checked = settings.interfacekitfirst;
+            interfaceKitSpecificRadio.Checked = !settings.interfacekitfirst;
             interfaceKitSerialField.Text = settings.interfacekitserial.ToString();
             motionSensorPortCombo.SelectedIndex = settings.motionsensorport;
             motionSensorSensitivityCombo.SelectedIndex = settings.motionsensorsensitivity;
