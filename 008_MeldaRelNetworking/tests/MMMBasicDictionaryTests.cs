@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Threading;
 using MeldaRel.Networking;
-using MeldaRel.Utilities;
 using NUnit.Framework;
 
 namespace MeldaRel.Networking {
