@@ -567,7 +567,7 @@ namespace MEdiaSpaceHome {
       Properties.Settings.Default.Save();
     }
 
-    private void AddSystemMessage(string message) {
+    public void AddSystemMessage(string message) {
       this.txtChatOutput.SelectionColor = Color.Black;
       this.txtChatOutput.SelectionFont = new System.Drawing.Font(this.txtChatOutput.Font, System.Drawing.FontStyle.Bold);
       this.txtChatOutput.AppendText("[" + DateTime.Now.ToString("h:mm tt") + "]: " + message + "\n");
@@ -625,7 +625,7 @@ namespace MEdiaSpaceHome {
       ThreadSafeCall(this, "NotifyConnectionLost");
     }
 
-    private void NotifyConnectionLost() {
+    public void NotifyConnectionLost() {
       MessageBox.Show(this, "The connection was terminated.  This may be due to network problems, or the MEdiaSpace server was closed.", "Connection Lost", MessageBoxButtons.OK, MessageBoxIcon.Information);
     }
 
@@ -889,7 +889,7 @@ namespace MEdiaSpaceHome {
 
     #region Phone
     private void btnPhone_Click(object sender, EventArgs e) {
-      if (this.audio.IsTalking || this.audio.TargetUsername == null) {
+      if (this.audio.IsTalking() || this.audio.TargetUsername == null) {
         // hang up current call
         this.audio.StopCall();
         this.conn.LockPhone("home", false);
@@ -903,7 +903,7 @@ namespace MEdiaSpaceHome {
     #region Settings
     private void btnTools_Click(object sender, EventArgs e) {
       // launch tools dialog
-      ControlPanel panel = new ControlPanel(conn);
+      ControlPanel panel = new ControlPanel();
       panel.ShowDialog();
       panel = null;
 
