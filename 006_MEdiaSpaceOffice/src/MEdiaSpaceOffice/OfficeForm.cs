@@ -96,18 +96,18 @@ namespace MEdiaSpaceOffice
 
             ChannelDeliveryRequirements requirements = new ChannelDeliveryRequirements(Reliability.Reliable, MessageAggregation.Aggregatable, Ordering.Ordered);
 
-            _sessionStream = _client.GetSessionStream("203.0.113.10", Convert.ToString(8080), 0, requirements);
+            _sessionStream = _client.GetSessionStream(Properties.Settings.Default.OfficeAddress, Convert.ToString(8080), 0, requirements);
             if (_sessionStream == null)
                 throw new Exception("Problem monitoring session state of GT# library");
         
-            _videoStream = _client.GetObjectStream("203.0.113.10", Convert.ToString(8080), 1, requirements);
-            _valueStream = _client.GetObjectStream("203.0.113.10", Convert.ToString(8080), 2, requirements);
+            _videoStream = _client.GetObjectStream(Properties.Settings.Default.OfficeAddress, Convert.ToString(8080), 1, requirements);
+            _valueStream = _client.GetObjectStream(Properties.Settings.Default.OfficeAddress, Convert.ToString(8080), 2, requirements);
 
             _variables.SetStream(_valueStream);
 
         // set up the video wrapper
             _videoWrapper = new VideoWrapper(_variables.officeProtocol, _variables.officeFrameRateSlow, _variables.officeCompression, false, new VideoWrapper.LocalImageSentHandler(SetLocalImage));
-            _videoWrapper.ImageReceived += new VideoWrapper.RemoteImageReceivedHandler(SetRemoteImage);
+            _videoWrapper.ImageReceived += new VideoWrapper.RemoteImageSentHandler(SetRemoteImage);
             _videoWrapper.Start();
 
         // set up the audio wrapper
