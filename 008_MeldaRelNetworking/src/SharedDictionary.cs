@@ -284,73 +284,77 @@ namespace MeldaRel.Networking {
 		private void Write(OperationKind kind, string path, object value) {
 			if(lost)
 				throw new InvalidOperationException("The dictionary lost its connection to " + url + ": open it again to write");
-			if(IsPattern(path)) {
-				foreach(string match in Matches(path))
-					Write(kind, match, value);
-				return;
-			}
 			string entryPath, index, attribute;
 			Parse(path, out entryPath, out index, out attribute);
 			// An index on a path without a value first creates the container there: a Vector for a
 			// numeric index, a Map for any other.
 			int number;
-			if(index != null && kind != OperationKind.Remove && GetEntry(entryPath) == null)
+			if(index != null && kind != OperationKind.Remove && !IsPattern(path) && GetEntry(entryPath) == null)
 				Write(OperationKind.Set, entryPath, int.TryParse(index, out number) ? (object)new Vector() : new Map());
-			Notify(new SubscriptionEventArgs[] { Apply(kind, path, value, id, null) });
+			Notify(Apply(kind, path, value, id, null));
 		}
 
 		/// <summary>
-		/// Makes one write, sends it on (from the serving end to every mirror but the one it came
-		/// from; from a mirror, its own writes to the serving end), and returns its notification.
+		/// Makes one write, to every match of a pattern at once, sends it on (from the serving end
+		/// to every mirror but the one it came from; from a mirror, its own writes to the serving
+		/// end) as one message, and returns its notifications.
 		/// </summary>
-		private SubscriptionEventArgs Apply(OperationKind kind, string path, object value, string sender, IConnexion from) {
+		private List<SubscriptionEventArgs> Apply(OperationKind kind, string path, object value, string sender, IConnexion from) {
 			lock(sync) {
-				string entryPath, index, attribute;
-				Parse(path, out entryPath, out index, out attribute);
-				Entry entry;
-				entries.TryGetValue(entryPath, out entry);
-				SubscriptionEventArgs e = null;
-				object previous;
-				if(attribute != null) {
-					bool had = attributes.TryGetValue(path, out previous);
-					if(kind == OperationKind.Remove)
-						attributes.Remove(path);
-					else
-						attributes[path] = value;
-					if(had || kind != OperationKind.Remove)
-						e = new SubscriptionEventArgs(entry ?? new Entry(entryPath, null), attribute, kind == OperationKind.Remove ? null : value, had, previous, sender);
-				} else if(index != null) {
-					if(entry == null)
-						return null;
-					IIndexable indexable = (IIndexable)entry.Value;
-					bool changed;
-					if(kind == OperationKind.Set) {
-						string key = indexable.SetEntry(index, value, out changed, out previous);
-						e = new SubscriptionEventArgs(entry, key, value, changed ? SubscriptionNotification.Add : SubscriptionNotification.Reset, !changed, changed ? null : previous, sender);
-					} else if(kind == OperationKind.Add) {
-						e = new SubscriptionEventArgs(entry, indexable.AddEntry(index, value), value, SubscriptionNotification.Add, false, null, sender);
-					} else {
-						string key = indexable.RemoveEntry(index, out changed, out previous);
-						if(changed)
-							e = new SubscriptionEventArgs(entry, key, null, SubscriptionNotification.Remove, true, previous, sender);
-					}
-				} else if(kind == OperationKind.Remove) {
-					if(entry == null)
-						return null;
-					entries.Remove(entryPath);
-					e = new SubscriptionEventArgs(entry, null, SubscriptionNotification.Remove, entry.Value, sender);
-				} else if(entry == null) {
-					entry = new Entry(entryPath, value);
-					entries[entryPath] = entry;
-					e = new SubscriptionEventArgs(entry, value, sender);
-				} else {
-					previous = entry.Value;
-					entry.Value = value;
-					e = new SubscriptionEventArgs(entry, value, SubscriptionNotification.Value, previous, sender);
-				}
+				List<SubscriptionEventArgs> events = new List<SubscriptionEventArgs>();
+				foreach(string target in IsPattern(path) ? Matches(path) : new List<string>(new string[] { path }))
+					events.Add(Change(kind, target, value, sender));
 				Send(new Operation(kind, sender, path, value), from);
-				return e;
+				return events;
 			}
+		}
+
+		/// <summary>Makes one write to one path and returns its notification.</summary>
+		private SubscriptionEventArgs Change(OperationKind kind, string path, object value, string sender) {
+			string entryPath, index, attribute;
+			Parse(path, out entryPath, out index, out attribute);
+			Entry entry;
+			entries.TryGetValue(entryPath, out entry);
+			SubscriptionEventArgs e = null;
+			object previous;
+			if(attribute != null) {
+				bool had = attributes.TryGetValue(path, out previous);
+				if(kind == OperationKind.Remove)
+					attributes.Remove(path);
+				else
+					attributes[path] = value;
+				if(had || kind != OperationKind.Remove)
+					e = new SubscriptionEventArgs(entry ?? new Entry(entryPath, null), attribute, kind == OperationKind.Remove ? null : value, had, previous, sender);
+			} else if(index != null) {
+				if(entry == null)
+					return null;
+				IIndexable indexable = (IIndexable)entry.Value;
+				bool changed;
+				if(kind == OperationKind.Set) {
+					string key = indexable.SetEntry(index, value, out changed, out previous);
+					e = new SubscriptionEventArgs(entry, key, value, changed ? SubscriptionNotification.Add : SubscriptionNotification.Reset, !changed, changed ? null : previous, sender);
+				} else if(kind == OperationKind.Add) {
+					e = new SubscriptionEventArgs(entry, indexable.AddEntry(index, value), value, SubscriptionNotification.Add, false, null, sender);
+				} else {
+					string key = indexable.RemoveEntry(index, out changed, out previous);
+					if(changed)
+						e = new SubscriptionEventArgs(entry, key, null, SubscriptionNotification.Remove, true, previous, sender);
+				}
+			} else if(kind == OperationKind.Remove) {
+				if(entry == null)
+					return null;
+				entries.Remove(entryPath);
+				e = new SubscriptionEventArgs(entry, null, SubscriptionNotification.Remove, entry.Value, sender);
+			} else if(entry == null) {
+				entry = new Entry(entryPath, value);
+				entries[entryPath] = entry;
+				e = new SubscriptionEventArgs(entry, value, sender);
+			} else {
+				previous = entry.Value;
+				entry.Value = value;
+				e = new SubscriptionEventArgs(entry, value, SubscriptionNotification.Value, previous, sender);
+			}
+			return e;
 		}
 
 		private void Send(Operation operation, IConnexion from) {
@@ -432,6 +436,8 @@ namespace MeldaRel.Networking {
 					welcomed.Set();
 			};
 			client.ConnexionRemoved += delegate(IConnexion connexion) { Lost(attempt); };
+			if(attempt != generation)
+				return true;
 			client.Start();
 			IConnexion server;
 			try {
@@ -474,11 +480,11 @@ namespace MeldaRel.Networking {
 				if(operation.Kind == OperationKind.Welcome) {
 					serverId = operation.Sender;
 					foreach(Operation content in operation.Contents)
-						events.Add(Apply(OperationKind.Set, content.Path, content.Value, serverId, from));
+						events.AddRange(Apply(OperationKind.Set, content.Path, content.Value, serverId, from));
 					status = ConnectionStatus.Connected;
 					connectionType = ConnectionType.CentralizedMirror;
 				} else
-					events.Add(Apply(operation.Kind, operation.Path, operation.Value, operation.Sender, from));
+					events.AddRange(Apply(operation.Kind, operation.Path, operation.Value, operation.Sender, from));
 			}
 			Notify(events);
 			return operation.Kind == OperationKind.Welcome;
@@ -516,15 +522,14 @@ namespace MeldaRel.Networking {
 				Served(attempt, (Operation)message, connexion);
 			};
 			server.ConnexionRemoved += delegate(IConnexion connexion) { Left(attempt, connexion); };
-			try {
-				server.Start();
-			} catch(SocketException) {
-				return false;
-			}
+			// Started under the lock, so that a Close meanwhile either comes first or stops it.
 			lock(sync) {
-				if(attempt != generation) {
-					server.Stop();
+				if(attempt != generation)
 					return true;
+				try {
+					server.Start();
+				} catch(SocketException) {
+					return false;
 				}
 				connection.communicator = server;
 				status = ConnectionStatus.Connected;
@@ -546,13 +551,13 @@ namespace MeldaRel.Networking {
 				if(operation.Kind == OperationKind.Hello) {
 					foreach(Operation content in operation.Contents)
 						if(this[content.Path] == null)
-							events.Add(Apply(OperationKind.Set, content.Path, content.Value, operation.Sender, from));
+							events.AddRange(Apply(OperationKind.Set, content.Path, content.Value, operation.Sender, from));
 					mirrors[from] = operation.Sender;
 					Operation welcome = new Operation(OperationKind.Welcome, id, null, null);
 					welcome.Contents = Snapshot();
 					from.Send(welcome, Channel, Reliability.Reliable);
 				} else
-					events.Add(Apply(operation.Kind, operation.Path, operation.Value, operation.Sender, from));
+					events.AddRange(Apply(operation.Kind, operation.Path, operation.Value, operation.Sender, from));
 			}
 			Notify(events);
 		}
@@ -589,7 +594,7 @@ namespace MeldaRel.Networking {
 				foreach(string mark in marks)
 					paths.Add(mark + ".transient");
 				foreach(string path in paths)
-					events.Add(Apply(OperationKind.Remove, path, null, owner, null));
+					events.AddRange(Apply(OperationKind.Remove, path, null, owner, null));
 			}
 			Notify(events);
 		}
