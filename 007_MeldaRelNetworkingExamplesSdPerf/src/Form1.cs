@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using MeldaRel.Networking;
-using MeldaRel.Utilities;
 
 namespace MeldaRel.Networking.Examples.SdPerfMon
 {
