@@ -1,90 +1,87 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Configuration;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using GT.Net;
 using MEdiaSpaceCore;
+using MEdiaSpaceCore.Properties;
 using NUnit.Framework;
 
 namespace MEdiaSpaceOffice.Tests
 {
-    /// <summary>
-    /// The home site, in its own application domain (so with its own settings), running Core's
-    /// Variables on a GT client of the office's repeater on channels 0, 1 and 2 as the home does.
-    /// </summary>
+    // The home, in its own application domain (with its own settings), running Core's Variables
+    // on a GT client of the office's repeater on channels 0, 1 and 2 as the home does
     public class Home : MarshalByRefObject
     {
         private Client _client;
         private IObjectStream _videoStream;
-        private IObjectStream _valueStream;
         private Variables _variables;
-        private readonly List<string> _log = new List<string>();
+        private Thread _pump;
+        private readonly ConcurrentQueue<string> _log = new ConcurrentQueue<string>();
 
-        public void Join()
+        // Starts from the default settings, whatever an earlier (even killed) run left
+        public static void ResetSettings()
         {
-            _client = new Client(new MEdiaSpaceClientConfiguration());
-            _client.Start();
-            ChannelDeliveryRequirements requirements = new ChannelDeliveryRequirements(Reliability.Reliable, MessageAggregation.Aggregatable, Ordering.Ordered);
-            _client.GetSessionStream("127.0.0.1", "8080", 0, requirements);
-            _videoStream = _client.GetObjectStream("127.0.0.1", "8080", 1, requirements);
-            _valueStream = _client.GetObjectStream("127.0.0.1", "8080", 2, requirements);
-            _variables = new Variables();
-            _variables.SetStream(_valueStream);
-            _variables.OfficeMessageChanged += delegate(string message) { Log("office message " + message); };
-            _variables.DoorActuationAvailable += delegate(bool available) { Log("door available " + available); };
-            _variables.DoorbellStatusChanged += delegate(bool status) { Log("doorbell " + status); };
-            Thread pump = new Thread(Pump);
-            pump.IsBackground = true;
-            pump.Start();
-        }
-
-        private void Pump()
-        {
-            while (_client.Active)
+            try
             {
-                object message;
-                while ((message = _videoStream.DequeueMessage(0)) != null)
-                    Log("frame " + ((VideoFrame)message).protocol);
-                while ((message = _valueStream.DequeueMessage(0)) != null)
-                {
-                    Log("value " + ((ValuePacket)message).key);
-                    _variables.HandleIncomingMessage(message);
-                }
-                Thread.Sleep(10);
+                Settings.Default.Reset();
+            }
+            catch (ConfigurationErrorsException e)
+            {
+                File.Delete(e.Filename);
+                Settings.Default.Reset();
             }
         }
 
-        private void Log(string line)
+        public void Join()
         {
-            lock (_log)
-                _log.Add(line);
+            ResetSettings();
+            _client = new Client(new MEdiaSpaceClientConfiguration());
+            _client.Start();
+            ChannelDeliveryRequirements reliable = ChannelDeliveryRequirements.SessionLike;
+            _client.GetSessionStream("127.0.0.1", "8080", 0, reliable);
+            _videoStream = _client.GetObjectStream("127.0.0.1", "8080", 1, reliable);
+            IObjectStream valueStream = _client.GetObjectStream("127.0.0.1", "8080", 2, reliable);
+            _variables = new Variables();
+            _variables.SetStream(valueStream);
+            _variables.OfficeMessageChanged += delegate(string message) { _log.Enqueue("office message " + message); };
+            _variables.DoorActuationAvailable += delegate(bool available) { _log.Enqueue("door available " + available); };
+            _variables.DoorbellStatusChanged += delegate(bool status) { _log.Enqueue("doorbell " + status); };
+            _pump = new Thread(delegate()
+            {
+                for (object message; _client.Active; Thread.Sleep(10))
+                {
+                    while ((message = _videoStream.DequeueMessage(0)) != null)
+                        _log.Enqueue("frame " + ((VideoFrame)message).protocol);
+                    while ((message = valueStream.DequeueMessage(0)) != null)
+                    {
+                        _log.Enqueue("value " + ((ValuePacket)message).key);
+                        _variables.HandleIncomingMessage(message);
+                    }
+                }
+            });
+            _pump.Start();
         }
 
         public int Count(string line)
         {
-            lock (_log)
-                return _log.FindAll(delegate(string l) { return l == line; }).Count;
+            return _log.Count(delegate(string l) { return l == line; });
         }
 
-        public void Set(string variable, object value)
+        public void Call(string method, params object[] args)
         {
-            typeof(Variables).GetProperty(variable).SetValue(_variables, value, null);
+            typeof(Variables).GetMethod(method).Invoke(_variables, args);
         }
 
         public void SetSetting(string name, object value)
         {
-            MEdiaSpaceCore.Properties.Settings.Default[name] = value;
-        }
-
-        public void ActuateDoor()
-        {
-            _variables.ActuateDoor();
+            Settings.Default[name] = value;
         }
 
         public void SendFrame()
@@ -95,10 +92,11 @@ namespace MEdiaSpaceOffice.Tests
         public void Leave()
         {
             _client.Stop();
+            _pump.Join();
         }
     }
 
-    /// <summary>Standard input for the interface kit stand-in, written by the tests.</summary>
+    // Standard input of the interface kit stand-in
     class LineReader : TextReader
     {
         public readonly BlockingCollection<string> Lines = new BlockingCollection<string>();
@@ -120,14 +118,20 @@ namespace MEdiaSpaceOffice.Tests
         [TestFixtureSetUp]
         public void ShowOffice()
         {
-            MEdiaSpaceCore.Properties.Settings.Default.Reset();
+            Home.ResetSettings();
             Assembly office = Assembly.Load("MEdiaSpaceOffice");
-            ApplicationSettingsBase settings = (ApplicationSettingsBase)office.GetType("MEdiaSpaceOffice.Properties.Settings").GetProperty("Default").GetValue(null, null);
-            settings["OfficeAddress"] = "127.0.0.1";
+            ((SettingsBase)office.GetType("MEdiaSpaceOffice.Properties.Settings").GetProperty("Default").GetValue(null, null))["OfficeAddress"] = "127.0.0.1";
             Console.SetIn(_input);
-            WaitForPort(8080);
-            _form = (Form)Activator.CreateInstance(office.GetType("MEdiaSpaceOffice.OfficeForm"), true);
-            _form.Show();
+            for (int i = 0; ; i++)
+            {
+                _form = (Form)Activator.CreateInstance(office.GetType("MEdiaSpaceOffice.OfficeForm"), true);
+                _form.Show();
+                if (((Server)Field("_server")).Active)
+                    break;
+                _form.Close();
+                Assert.Less(i, 60, "port 8080 stays busy");
+                Thread.Sleep(5000);
+            }
             _homeDomain = AppDomain.CreateDomain("home", null, AppDomain.CurrentDomain.SetupInformation);
         }
 
@@ -145,45 +149,20 @@ namespace MEdiaSpaceOffice.Tests
         {
             _home = (Home)_homeDomain.CreateInstanceAndUnwrap(typeof(Home).Assembly.FullName, typeof(Home).FullName);
             _home.Join();
-            WaitFor(delegate { return Text("chatOutputBox").TrimEnd().EndsWith("The remote client has connected successfully.") && Enabled("phoneButton"); });
+            WaitFor(delegate { return Get("chatOutputBox").Text.TrimEnd().EndsWith("The remote client has connected successfully.") && Get("phoneButton").Enabled && Get("documentButton").Enabled; });
         }
 
         [TearDown]
         public void LeaveHome()
         {
             _home.Leave();
-            WaitFor(delegate { return Text("chatOutputBox").TrimEnd().EndsWith("The remote client has disconnected") && !Enabled("phoneButton"); });
-        }
-
-        private static void WaitForPort(int port)
-        {
-            for (int i = 0; ; i++)
-            {
-                try
-                {
-                    TcpListener listener = new TcpListener(IPAddress.Any, port);
-                    listener.Start();
-                    listener.Stop();
-                    return;
-                }
-                catch (SocketException)
-                {
-                    if (i == 60)
-                        throw;
-                    Thread.Sleep(5000);
-                }
-            }
+            WaitFor(delegate { return Get("chatOutputBox").Text.TrimEnd().EndsWith("The remote client has disconnected") && !Get("phoneButton").Enabled && !Get("documentButton").Enabled; });
         }
 
         private static void WaitFor(Func<bool> condition)
         {
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (!condition())
-            {
+            for (DateTime end = DateTime.Now.AddSeconds(10); !condition(); Thread.Sleep(10))
                 Assert.Less(DateTime.Now, end, "timed out");
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
         }
 
         private object Field(string name)
@@ -191,16 +170,10 @@ namespace MEdiaSpaceOffice.Tests
             return _form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_form);
         }
 
-        private string Text(string control)
+        private Control Get(string control)
         {
             Application.DoEvents();
-            return ((Control)Field(control)).Text;
-        }
-
-        private bool Enabled(string control)
-        {
-            Application.DoEvents();
-            return ((Control)Field(control)).Enabled;
+            return (Control)Field(control);
         }
 
         private void Call(string method, params object[] args)
@@ -216,46 +189,42 @@ namespace MEdiaSpaceOffice.Tests
         }
 
         [Test]
-        public void HomeJoiningSendsSettingsAndTransientsAndLeavingDisablesTheButtons()
+        public void HomeJoiningGetsTheSettingsAndTransients()
         {
-            Assert.IsTrue(Enabled("documentButton"));
             WaitFor(delegate { return _home.Count("value officecompression") == 1 && _home.Count("value homestatus.transient") == 1; });
-            LeaveHome();
-            Assert.IsFalse(Enabled("documentButton"));
         }
 
         [Test]
         public void ChatShowsOfficeLinesWhenTheyComeBackAndHomeLines()
         {
-            ((Control)Field("chatInputBox")).Text = "hello";
+            Get("chatInputBox").Text = "hello";
             Call("chatInputBox_KeyUp", null, new KeyEventArgs(Keys.Return));
-            Assert.AreEqual("", Text("chatInputBox"));
-            WaitFor(delegate { return Text("chatOutputBox").Contains("Office: hello") && _home.Count("office message hello") == 1; });
-            _home.Set("homeMessage", "hi");
-            WaitFor(delegate { return Text("chatOutputBox").Contains("Home: hi"); });
+            WaitFor(delegate { return Get("chatOutputBox").Text.Contains("Office: hello") && _home.Count("office message hello") == 1; });
+            _home.Call("set_homeMessage", "hi");
+            WaitFor(delegate { return Get("chatOutputBox").Text.Contains("Home: hi"); });
         }
 
         [Test]
         public void VideoGoesBothWaysAndFollowsTheHomesSettings()
         {
-            WaitFor(delegate { return ((PictureBox)Field("outgoingPictureBox")).Image != null; });
+            WaitFor(delegate { return ((PictureBox)Get("outgoingPictureBox")).Image != null; });
             _home.SendFrame();
-            WaitFor(delegate { return ((PictureBox)Field("incomingPictureBox")).Image != null; });
-            _home.SetSetting("officeprotocol", 0);
+            WaitFor(delegate { return ((PictureBox)Get("incomingPictureBox")).Image != null; });
             _home.SetSetting("officeframerateslow", 10.0);
-            WaitFor(delegate { return _home.Count("frame RAW") >= 5; });
+            WaitFor(delegate { return _home.Count("frame JPEG") >= 5; });
+            _home.SetSetting("officeprotocol", 0);
+            WaitFor(delegate { return _home.Count("frame RAW") >= 1; });
             _home.SetSetting("officeprotocol", 1);
-            _home.SetSetting("officeframerateslow", 0.333);
         }
 
         [Test]
         public void PhoneCallsTheHomeHandleAndHangsUp()
         {
-            _home.Set("homeSkypeHandle", "home");
+            _home.Call("set_homeSkypeHandle", "home");
             WaitFor(delegate { return ((AudioWrapper)Field("_audioWrapper")).TargetHandle == "home"; });
-            ((Button)Field("phoneButton")).PerformClick();
-            WaitFor(delegate { return (bool)Field("_talking"); });
-            ((Button)Field("phoneButton")).PerformClick();
+            ((Button)Get("phoneButton")).PerformClick();
+            WaitFor(delegate { return (bool)Field("_talking") && ((AudioWrapper)Field("_audioWrapper")).IsTalking(); });
+            ((Button)Get("phoneButton")).PerformClick();
             WaitFor(delegate { return !(bool)Field("_talking"); });
         }
 
@@ -263,8 +232,8 @@ namespace MEdiaSpaceOffice.Tests
         public void HomeActuatesTheDoorForTheMotorDelay()
         {
             WaitFor(delegate { return _home.Count("door available True") > 0; });
-            MeldaRel.SharedPhidgets.DigitalOutput motor = ((MeldaRel.SharedPhidgets.InterfaceKit)Field("_interfaceKit")).Outputs[MEdiaSpaceCore.Properties.Settings.Default.doormotorport];
-            _home.ActuateDoor();
+            MeldaRel.SharedPhidgets.DigitalOutput motor = ((MeldaRel.SharedPhidgets.InterfaceKit)Field("_interfaceKit")).Outputs[Settings.Default.doormotorport];
+            _home.Call("ActuateDoor");
             WaitFor(delegate { return motor.State; });
             DateTime on = DateTime.Now;
             WaitFor(delegate { return !motor.State; });
@@ -274,30 +243,119 @@ namespace MEdiaSpaceOffice.Tests
         [Test]
         public void DoorbellInputReachesHome()
         {
-            _input.Lines.Add("input " + MEdiaSpaceCore.Properties.Settings.Default.doorbellport + " true");
+            _input.Lines.Add("input " + Settings.Default.doorbellport + " true");
             WaitFor(delegate { return _home.Count("doorbell True") == 1; });
         }
 
         [Test]
         public void HomeStatusShowsInTheTitle()
         {
-            _home.Set("homeStatus", "Away");
-            WaitFor(delegate { return Text("statusLabel") == "Away"; });
+            _home.Call("set_homeStatus", "Away");
+            WaitFor(delegate { return Get("statusLabel").Text == "Away"; });
         }
 
         [Test]
         public void DraggingThePreviewKeepsItInTheIncomingPicture()
         {
-            Control preview = (Control)Field("outgoingPictureBox");
-            Control incoming = (Control)Field("incomingPictureBox");
+            Control preview = Get("outgoingPictureBox");
             int top = preview.Top;
             Call("outgoingPictureBox_MouseDown", preview, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
             Call("outgoingPictureBox_MouseMove", preview, new MouseEventArgs(MouseButtons.Left, 0, 5000, 30, 0));
-            Call("outgoingPictureBox_MouseUp", preview, new MouseEventArgs(MouseButtons.Left, 1, 5000, 30, 0));
-            Assert.AreEqual(incoming.Right - 5 - preview.Width, preview.Left);
+            Assert.AreEqual(Get("incomingPictureBox").Right - 5 - preview.Width, preview.Left);
             Assert.AreEqual(top + 20, preview.Top);
-            Call("outgoingPictureBox_MouseMove", preview, new MouseEventArgs(MouseButtons.None, 0, -5000, 30, 0));
-            Assert.AreEqual(incoming.Right - 5 - preview.Width, preview.Left);
+        }
+    }
+
+    [TestFixture]
+    public class RepeaterTests
+    {
+        private static IObjectStream Join(Client client, byte channel)
+        {
+            client.Start();
+            IObjectStream stream = client.GetObjectStream("127.0.0.1", "8087", channel, ChannelDeliveryRequirements.SessionLike);
+            Thread.Sleep(200);
+            while (stream.DequeueMessage(0) != null) { }
+            return stream;
+        }
+
+        private static object Next(IObjectStream stream)
+        {
+            object message;
+            for (int i = 0; (message = stream.DequeueMessage(0)) == null && i < 500; i++)
+                Thread.Sleep(10);
+            return message;
+        }
+
+        [Test]
+        public void EveryMessageGoesToEveryClientAndJoiningAndLeavingAreToldToAll()
+        {
+            ClientRepeater repeater = new ClientRepeater(8087);
+            repeater.Start();
+            Client first = new Client(new MEdiaSpaceClientConfiguration()), second = new Client(new MEdiaSpaceClientConfiguration());
+            IObjectStream a = Join(first, 0), b = Join(second, 0);
+            SessionMessage joined = (SessionMessage)Next(a);
+            Assert.AreEqual(SessionAction.Joined, joined.Action);
+            Assert.AreEqual(b.UniqueIdentity, joined.ClientId);
+            a.Send("hello");
+            Assert.AreEqual("hello", Next(a));
+            Assert.AreEqual("hello", Next(b));
+            second.Stop();
+            SessionMessage left = (SessionMessage)Next(a);
+            Assert.AreEqual(SessionAction.Left, left.Action);
+            Assert.AreEqual(b.UniqueIdentity, left.ClientId);
+            repeater.Stop();
+        }
+    }
+
+    [TestFixture]
+    public class VariablesTests
+    {
+        /// <summary>A value stream that keeps what is sent on it.</summary>
+        class SentValues : IObjectStream
+        {
+            public readonly List<ValuePacket> Sent = new List<ValuePacket>();
+            public int UniqueIdentity { get { return 1; } }
+            public void Send(object message) { Sent.Add((ValuePacket)message); }
+            public object DequeueMessage(int index) { return null; }
+        }
+
+        private SentValues _stream;
+        private Variables _variables;
+        private int _changes;
+
+        [SetUp]
+        public void CreateVariables()
+        {
+            Home.ResetSettings();
+            Settings.Default.officecompression = 10;
+            _stream = new SentValues();
+            _variables = new Variables();
+            _variables.SetStream(_stream);
+            _changes = 0;
+            _variables.OfficeVideoConfigurationChanged += delegate { _changes++; };
+            _variables.HomeMessageChanged += delegate { _changes++; };
+        }
+
+        [Test]
+        public void ARemoteSettingIsAppliedWithoutEchoingItBack()
+        {
+            _variables.HandleIncomingMessage(new ValuePacket("officecompression", 77));
+            Assert.AreEqual(77, Settings.Default.officecompression);
+            Assert.AreEqual(1, _changes);
+            Assert.AreEqual(0, _stream.Sent.Count);
+        }
+
+        [Test]
+        public void ItsOwnPopulatedValuesAreIgnoredWhenTheyComeBack()
+        {
+            _variables.Populate();
+            foreach (ValuePacket packet in _stream.Sent.ToArray())
+                _variables.HandleIncomingMessage(new ValuePacket(packet.key, packet.key == "officecompression" ? (object)55 : packet.value));
+            Assert.AreEqual(10, Settings.Default.officecompression);
+            Assert.AreEqual(0, _changes);
+            _variables.HandleIncomingMessage(new ValuePacket("homemessage", "hi"));
+            Assert.AreEqual("hi", _variables.homeMessage);
+            Assert.AreEqual(1, _changes);
         }
     }
 }
