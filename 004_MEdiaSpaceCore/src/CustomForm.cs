@@ -17,15 +17,50 @@ namespace MEdiaSpaceCore
         public event FormMinimizedEventHandler FormMinimized;
         public event FormMaximizedEventHandler FormMaximized;
 
+        // A minimized window is put back to normal before its event is raised, as a handler may hide it:
+        // set until it is back; kept is set while the new state stays after a handler accepted it
+        private bool restoring, kept;
+
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
+            if (!Visible)
+                return;
+
+            // Mono under X11 reads a window that the window manager maximized as Normal, so its size tells
+            FormWindowState state = WindowState;
+            Rectangle area = Screen.FromControl(this).WorkingArea;
+            if (state == FormWindowState.Normal && Width >= area.Width && Height >= area.Height)
+                state = FormWindowState.Maximized;
 
             // Raise the event for the new state, and put the window back to normal if refused
-            if (WindowState == FormWindowState.Minimized && FormMinimized != null && !FormMinimized(this, e))
+            if (state == FormWindowState.Normal && restoring)
+            {
+                restoring = false;
+                kept = FormMinimized(this, e);
+                if (kept)
+                    WindowState = FormWindowState.Minimized;
+            }
+            else if (state == FormWindowState.Normal)
+                kept = false;
+            else if (kept || restoring)
+                return;
+            else if (state == FormWindowState.Minimized && FormMinimized != null)
+            {
+                restoring = true;
                 WindowState = FormWindowState.Normal;
-            else if (WindowState == FormWindowState.Maximized && FormMaximized != null && !FormMaximized(this, e))
+            }
+            else if (state == FormWindowState.Maximized && FormMaximized != null && !(kept = FormMaximized(this, e)))
+            {
                 WindowState = FormWindowState.Normal;
+
+                // Mono can't un-maximize a window it reads as Normal, but the window manager restores one it withdraws
+                if (Visible && Width >= area.Width && Height >= area.Height)
+                {
+                    Hide();
+                    Show();
+                }
+            }
         }
 
         protected void DisplayImageInPictureBox(PictureBox pbox, Image image)
