@@ -39,6 +39,7 @@ namespace MEdiaSpaceHome {
     private IObjectStream valueStream = null;
     private string connectedIP = null;
     private string homeSkypeUsername = null;
+    private bool announce = false;
 
     public HomeConnection(HomeWindow window) {
       this.timer.Interval = 10;
@@ -85,8 +86,8 @@ namespace MEdiaSpaceHome {
       this.connectedIP = ip;
       this.variables.SetStream(this.valueStream);
       this.variables.homeSkypeHandle = this.homeSkypeUsername;
+      this.announce = true;    // Connected comes on the first tick, once the caller has the result
       this.timer.Start();
-      if (Connected != null) Connected(this, EventArgs.Empty);
       return true;
     }
 
@@ -117,6 +118,10 @@ namespace MEdiaSpaceHome {
 
     private void timer_Tick(object sender, EventArgs e) {
       if (this.client == null) return;
+      if (this.announce) {
+        this.announce = false;
+        if (Connected != null) Connected(this, EventArgs.Empty);
+      }
       if (this.client.Connexions.Count == 0) {    // the office went
         Disconnect(false);
         if (ConnectionLost != null) ConnectionLost(this, EventArgs.Empty);

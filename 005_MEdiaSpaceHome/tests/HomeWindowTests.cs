@@ -23,7 +23,8 @@ namespace MEdiaSpaceHome.Tests {
 
   /// <summary>
   /// One site's window (the office's OfficeForm or a HomeWindow), reached by the paths of its
-  /// members; remote sites run in their own application domain, so with their own settings.
+  /// members; remote sites run in their own application domain, each named anew, so with their
+  /// own settings file (one that an unloaded domain left half written is never read).
   /// </summary>
   public class Site : MarshalByRefObject {
     private const BindingFlags ALL = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
@@ -68,6 +69,11 @@ namespace MEdiaSpaceHome.Tests {
       o.GetType().GetProperty(member, ALL).SetValue(o, value, null);
     }
 
+    public void Type(string box, string handler, string text) {
+      Set(box, "Text", text);
+      Call("", handler, null, new KeyEventArgs(Keys.Return));
+    }
+
     public void Pump() {
       Application.DoEvents();
     }
@@ -105,7 +111,7 @@ namespace MEdiaSpaceHome.Tests {
     [SetUp]
     public void StartOffice() {
       WaitForPort(8080);
-      this.officeDomain = AppDomain.CreateDomain("office", null, AppDomain.CurrentDomain.SetupInformation);
+      this.officeDomain = AppDomain.CreateDomain("HomeTests.office" + Guid.NewGuid(), null, AppDomain.CurrentDomain.SetupInformation);
       this.office = (Site)this.officeDomain.CreateInstanceAndUnwrap(typeof(Site).Assembly.FullName, typeof(Site).FullName);
       this.office.Start(true);
     }
@@ -174,17 +180,22 @@ namespace MEdiaSpaceHome.Tests {
       return (string)site.Get(control + ".Text");
     }
 
-    private void Connect(string ip) {
+    private void TryConnect() {
       Answer("Connect to Office", delegate(Form dialog) {
-        dialog.Controls[1].Text = ip;
+        dialog.Controls[1].Text = "127.0.0.1";
         ((Button)dialog.AcceptButton).PerformClick();
       });
       Click(this.home, "btnConnect");
     }
 
+    private void Connect() {
+      TryConnect();
+      WaitFor(delegate { return Text(this.home, "btnConnect") == "Disconnect"; });
+    }
+
     private Color ColorOf(string text) {
       RichTextBox chat = (RichTextBox)this.home.Get("txtChatOutput");
-      chat.Select(chat.Text.LastIndexOf(text), text.Length);
+      chat.Find(text, RichTextBoxFinds.Reverse);
       return chat.SelectionColor;
     }
 
@@ -204,7 +215,7 @@ namespace MEdiaSpaceHome.Tests {
 
     [Test]
     public void ConnectSavesTheAddressAndDisconnectGoesBack() {
-      Connect("127.0.0.1");
+      Connect();
       StringAssert.Contains("Connected to Office at 127.0.0.1.", Text(this.home, "txtChatOutput"));
       Assert.AreEqual("|127.0.0.1|", Properties.Settings.Default.IPHistory);
       Assert.AreEqual("127.0.0.1", new ConnectDialog().SelectedIP);
@@ -215,20 +226,18 @@ namespace MEdiaSpaceHome.Tests {
 
     [Test]
     public void ChatGoesBothWaysInTheSitesColours() {
-      Connect("127.0.0.1");
-      this.home.Set("txtChatInput", "Text", "hi");
-      this.home.Call("", "txtChatInput_KeyDown", null, new KeyEventArgs(Keys.Return));
+      Connect();
+      this.home.Type("txtChatInput", "txtChatInput_KeyDown", "hi");
       WaitFor(delegate { return Text(this.office, "chatOutputBox").Contains("Home: hi"); });
       Assert.AreEqual(Color.Purple.ToArgb(), ColorOf("hi").ToArgb());
-      this.office.Set("chatInputBox", "Text", "hello");
-      this.office.Call("", "chatInputBox_KeyUp", null, new KeyEventArgs(Keys.Return));
+      this.office.Type("chatInputBox", "chatInputBox_KeyUp", "hello");
       WaitFor(delegate { return Text(this.home, "txtChatOutput").Contains("hello"); });
       Assert.AreEqual(Color.Blue.ToArgb(), ColorOf("hello").ToArgb());
     }
 
     [Test]
     public void VideoGoesBothWaysAndTheBlindsHideTheTop() {
-      Connect("127.0.0.1");
+      Connect();
       this.home.Set("pbIncoming", "Image", null);
       WaitFor(delegate { return this.home.Get("pbIncoming.Image") != null && this.office.Get("incomingPictureBox.Image") != null; });
       this.home.Set("tbBlinds", "Value", 50);
@@ -238,7 +247,7 @@ namespace MEdiaSpaceHome.Tests {
 
     [Test]
     public void QuietSensorSendsTheAwayPictureAndMotionBringsTheCameraBack() {
-      Connect("127.0.0.1");
+      Connect();
       Properties.Settings.Default.HomePresenceTimeout = 1;
       WaitFor(delegate { return (bool)this.home.Get("video.IsAway"); });
       this.home.Input("sensor 0 500");
@@ -254,7 +263,7 @@ namespace MEdiaSpaceHome.Tests {
 
     [Test]
     public void PhoneCallsTheOfficeAndHangsUp() {
-      Connect("127.0.0.1");
+      Connect();
       WaitFor(delegate { return (bool)this.home.Get("btnPhone.Enabled"); });
       Click(this.home, "btnPhone");
       WaitFor(delegate { return (bool)this.home.Call("audio", "IsTalking"); });
@@ -264,7 +273,7 @@ namespace MEdiaSpaceHome.Tests {
 
     [Test]
     public void DoorButtonRunsTheOfficeMotorAndTheDoorbellFlashesHome() {
-      Connect("127.0.0.1");
+      Connect();
       WaitFor(delegate { return (bool)this.home.Get("btnDoor.Enabled"); });
       Click(this.home, "btnDoor");
       WaitFor(delegate { return this.office.Output().Contains("output 0 = True") && this.office.Output().Contains("output 0 = False"); });
@@ -273,7 +282,7 @@ namespace MEdiaSpaceHome.Tests {
     }
 
     private void StartSecondHome(string folder) {
-      this.home2Domain = AppDomain.CreateDomain("home2", null, AppDomain.CurrentDomain.SetupInformation);
+      this.home2Domain = AppDomain.CreateDomain("HomeTests.home2" + Guid.NewGuid(), null, AppDomain.CurrentDomain.SetupInformation);
       this.home2 = (Site)this.home2Domain.CreateInstanceAndUnwrap(typeof(Site).Assembly.FullName, typeof(Site).FullName);
       this.home2.Start(false);
       this.home2.Setting("FileTransferFolder", folder);
@@ -287,7 +296,7 @@ namespace MEdiaSpaceHome.Tests {
       byte[] data = new byte[100000];
       new Random().NextBytes(data);
       File.WriteAllBytes(file, data);
-      Connect("127.0.0.1");
+      Connect();
       StartSecondHome(folder);
       FileTransferDialog sender = new FileTransferDialog(false);
       sender.Transfer = new FileTransfer(Conn(this.home), "/filetransfer/", new FileInfo(file));
@@ -309,20 +318,20 @@ namespace MEdiaSpaceHome.Tests {
 
     [Test]
     public void HomeRequestsReachOtherHomesButNotTheSender() {
-      Connect("127.0.0.1");
+      Connect();
       StartSecondHome(Path.GetTempPath());
+      this.home.Log = "";
       Click(this.home, "btnDoorbell");
       this.home.Call("", "pbIncoming_DoubleClick", null, null);
       WaitFor(delegate { return this.home2.Log == "/officedoorbell//peek/"; });
-      Conn(this.home2).RingOfficeDoorbell();
+      this.home2.Call("conn", "RingOfficeDoorbell");
       WaitFor(delegate { return this.home.Log.Length > 0; });
       Assert.AreEqual("/officedoorbell/", this.home.Log);
-      this.home.Log = "";
     }
 
     [Test]
     public void SettingsDialogChangesTheOfficeFrameRate() {
-      Connect("127.0.0.1");
+      Connect();
       Answer("MEdia Space Settings", delegate(Form panel) {
         ((Control)panel.GetType().GetField("officeFrameRateSlowField", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).Text = "7";
         ((Button)panel.AcceptButton).PerformClick();
@@ -333,7 +342,7 @@ namespace MEdiaSpaceHome.Tests {
 
     [Test]
     public void RestartReachesTheHelperAndFailsWithoutIt() {
-      Connect("127.0.0.1");
+      Connect();
       WaitForPort(8090);
       ProcessStartInfo info = new ProcessStartInfo("mono", Path.Combine(Path.GetDirectoryName(typeof(Site).Assembly.Location), "RestartHelper.exe"));
       info.UseShellExecute = false;
@@ -354,13 +363,13 @@ namespace MEdiaSpaceHome.Tests {
 
     [Test]
     public void ClosingTheOfficeTellsTheConnectionWasLostAndConnectingThenFails() {
-      Connect("127.0.0.1");
+      Connect();
       bool lost = false, failed = false;
       Answer("Connection Lost", delegate(Form box) { lost = true; box.Close(); });
       this.office.CloseOffice();
       WaitFor(delegate { return lost; });
       Answer("Connection Failed", delegate(Form box) { failed = true; box.Close(); });
-      Connect("127.0.0.1");
+      TryConnect();
       Assert.IsTrue(failed);
     }
 

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Threading;
 
 namespace MeldaRel.Phidgets
 {
@@ -43,12 +44,14 @@ namespace MeldaRel.Phidgets
         public event BitStateChangeEventHandler InputChange;
         public event IndexSensorChangeEventHandler SensorChange;
 
+        /// <summary>Raises its events on the thread that made it, as Home's handlers (which start a window timer) need.</summary>
         public InterfaceKit()
         {
+            SynchronizationContext context = SynchronizationContext.Current ?? new SynchronizationContext();
             kit = new SimulatedKit(this,
-                delegate(object sender, EventArgs e) { if (Attach != null) Attach(sender, e); },
-                delegate(int index, bool state) { if (InputChange != null) InputChange(this, new BitStateChangeEventArgs(index, state)); },
-                delegate(int index, int value) { if (SensorChange != null) SensorChange(this, new IndexSensorChangeEventArgs(index, value)); });
+                delegate(object sender, EventArgs e) { context.Post(delegate { if (Attach != null) Attach(sender, e); }, null); },
+                delegate(int index, bool state) { context.Post(delegate { if (InputChange != null) InputChange(this, new BitStateChangeEventArgs(index, state)); }, null); },
+                delegate(int index, int value) { context.Post(delegate { if (SensorChange != null) SensorChange(this, new IndexSensorChangeEventArgs(index, value)); }, null); });
         }
 
         public bool AutoAttach

@@ -245,6 +245,7 @@ namespace MEdiaSpaceOffice
                 _videoWrapper.HandleIncomingMessage(message);
 
         // handle any pending environmental messages
+            lock (_variables)
             while ((message = _valueStream.DequeueMessage(0)) != null)
                 _variables.HandleIncomingMessage(message);
         }
