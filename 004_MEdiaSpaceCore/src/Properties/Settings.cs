@@ -11,6 +11,16 @@ namespace MEdiaSpaceCore.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// Gives every setting its own value once: Mono saves a setting still at its default as an
+        /// empty value, which a string setting then reads back.
+        /// </summary>
+        public Settings()
+        {
+            foreach (global::System.Configuration.SettingsProperty property in this.Properties)
+                this[property.Name] = this[property.Name];
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int doorbellport
