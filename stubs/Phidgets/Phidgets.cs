@@ -64,6 +64,18 @@ namespace MeldaRel.Phidgets
 
         public bool Attached { get { return kit.Attached; } }
 
+        /// <summary>The kit's outputs, as Home's kit monitor reads them.</summary>
+        public MeldaRel.SharedPhidgets.DigitalOutput[] Outputs
+        {
+            get
+            {
+                MeldaRel.SharedPhidgets.DigitalOutput[] outputs = new MeldaRel.SharedPhidgets.DigitalOutput[SimulatedKit.Count];
+                for (int i = 0; i < outputs.Length; i++)
+                    outputs[i] = new MeldaRel.SharedPhidgets.DigitalOutput(kit, i);
+                return outputs;
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             kit.Detach();
