@@ -13,24 +13,15 @@ using System.Threading;
 
 namespace GT.Net
 {
-    public enum SummaryErrorCode { MessagesCannotBeSent, RemoteUnavailable }
+    public enum SummaryErrorCode { MessagesCannotBeSent }
 
     public class ErrorSummary
     {
         public readonly SummaryErrorCode ErrorCode;
-        public readonly string Message;
-        public readonly Exception Context;
 
-        public ErrorSummary(SummaryErrorCode code, string message, Exception context)
+        public ErrorSummary(SummaryErrorCode code)
         {
             ErrorCode = code;
-            Message = message;
-            Context = context;
-        }
-
-        public override string ToString()
-        {
-            return ErrorCode + ": " + Message + (Context == null ? "" : " (" + Context.Message + ")");
         }
     }
 
@@ -118,9 +109,9 @@ namespace GT.Net
             {
                 payload = owner.Marshaller.Marshal(message);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                owner.RaiseError(new ErrorSummary(SummaryErrorCode.MessagesCannotBeSent, "message cannot be marshalled", e));
+                owner.RaiseError(new ErrorSummary(SummaryErrorCode.MessagesCannotBeSent));
                 return;
             }
             try
@@ -143,9 +134,9 @@ namespace GT.Net
                     stream.Write(frame, 0, frame.Length);
                 tcpTransport.Sent(frame);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                owner.RaiseError(new ErrorSummary(SummaryErrorCode.MessagesCannotBeSent, "message cannot be sent", e));
+                owner.RaiseError(new ErrorSummary(SummaryErrorCode.MessagesCannotBeSent));
                 Lost();
             }
         }
@@ -278,9 +269,9 @@ namespace GT.Net
             {
                 message = Marshaller.Unmarshal(payload);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                RaiseError(new ErrorSummary(SummaryErrorCode.MessagesCannotBeSent, "message cannot be unmarshalled", e));
+                RaiseError(new ErrorSummary(SummaryErrorCode.MessagesCannotBeSent));
                 return;
             }
             OnMessageReceived(message, connexion, channel);

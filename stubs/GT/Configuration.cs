@@ -16,14 +16,11 @@ namespace GT.Net
     public class ChannelDeliveryRequirements
     {
         public readonly Reliability Reliability;
-        public readonly MessageAggregation Aggregation;
-        public readonly Ordering Ordering;
 
+        /// <summary>Aggregation and ordering need no handling here: every message goes out at once, in order.</summary>
         public ChannelDeliveryRequirements(Reliability reliability, MessageAggregation aggregation, Ordering ordering)
         {
             Reliability = reliability;
-            Aggregation = aggregation;
-            Ordering = ordering;
         }
 
         public static readonly ChannelDeliveryRequirements SessionLike =
