@@ -158,6 +158,7 @@ namespace MEdiaSpaceObremex
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
             this.Text = "MEdia Space (Obremex)";
             this.Load += new System.EventHandler(this.CombinedForm_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.CombinedForm_FormClosed);
             ((System.ComponentModel.ISupportInitialize)(this.outgoingPictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.incomingPictureBox)).EndInit();
             this.ResumeLayout(false);

@@ -65,6 +65,11 @@ namespace MEdiaSpaceObremex
             }
         }
 
+        private void CombinedForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            _videoWrapper.Stop();
+        }
+
         private void chatInputBox_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Enter)

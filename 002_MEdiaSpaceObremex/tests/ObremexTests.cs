@@ -138,5 +138,20 @@ namespace MEdiaSpaceObremex
             Assert.IsFalse(Get<Button>(cancelled, "phoneButton").Enabled || Get<Button>(cancelled, "toolsButton").Enabled);
             cancelled.Close();
         }
+
+        [Test]
+        public void H_ClosingTheFormStopsTheVideo()
+        {
+            // counted ahead of the form's own handler, which fails once the form is gone
+            int frames = 0;
+            FieldInfo sent = typeof(VideoWrapper).GetField("ImageSent", BindingFlags.NonPublic | BindingFlags.Instance);
+            VideoWrapper video = Get<VideoWrapper>(form, "_videoWrapper");
+            sent.SetValue(video, Delegate.Combine(new VideoWrapper.LocalImageSentHandler(delegate { frames++; }), (Delegate)sent.GetValue(video)));
+            WaitFor(delegate { return frames > 0; });
+            form.Close();
+            frames = 0;
+            Thread.Sleep(300);
+            Assert.AreEqual(0, frames);
+        }
     }
 }

@@ -94,6 +94,8 @@ namespace MEdiaSpaceMelreren
 		// this should be called during os shutdown
 		public static void Shutdown()
 		{
+			_videoWrapper.Stop();
+			
 			_smallForm.Hide();
 			_smallForm.Dispose();
 			

@@ -169,10 +169,19 @@ namespace MEdiaSpaceMelreren
         }
 
         [Test]
-        public void H_ClosingTheFormShutsTheControllerDown()
+        public void H_ClosingTheFormShutsTheControllerDownAndStopsTheVideo()
         {
+            // counted ahead of the forms' own handler, which fails once the forms are gone
+            int frames = 0;
+            FieldInfo sent = typeof(VideoWrapper).GetField("ImageSent", BindingFlags.NonPublic | BindingFlags.Instance);
+            VideoWrapper video = Controller<VideoWrapper>("_videoWrapper");
+            sent.SetValue(video, Delegate.Combine(new VideoWrapper.LocalImageSentHandler(delegate { frames++; }), (Delegate)sent.GetValue(video)));
+            WaitFor(delegate { return frames > 0; });
             medium.Close();
             Assert.IsTrue(Controller<Form>("_smallForm").IsDisposed && Controller<Form>("_largeForm").IsDisposed);
+            frames = 0;
+            Thread.Sleep(300);
+            Assert.AreEqual(0, frames);
         }
     }
 }

@@ -32,11 +32,15 @@ namespace EasyImages
                 timer = new Timer(Capture, null, 0, (int)Math.Max(1, 1000 / rate));
         }
 
+        /// <summary>A frame being delivered is delivered before Stop returns, and none after it.</summary>
         public void Stop()
         {
-            if (timer != null)
-                timer.Dispose();
-            timer = null;
+            lock (this)
+            {
+                if (timer != null)
+                    timer.Dispose();
+                timer = null;
+            }
         }
 
         private void Capture(object state)
@@ -50,9 +54,12 @@ namespace EasyImages
                 g.FillRectangle(Brushes.Orange, x, 0, Math.Max(2, size.Width / 16), size.Height);
                 g.DrawString(frame + "  " + DateTime.Now.ToString("HH:mm:ss.f"), SystemFonts.DefaultFont, Brushes.White, 4, 4);
             }
-            ImageCapturedHandler handler = ImageCaptured;
-            if (handler != null)
-                handler(image);
+            lock (this)
+            {
+                ImageCapturedHandler handler = ImageCaptured;
+                if (timer != null && handler != null)
+                    handler(image);
+            }
         }
     }
 }
