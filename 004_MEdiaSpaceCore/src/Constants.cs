@@ -14,6 +14,11 @@ namespace MEdiaSpaceCore
         public const byte DATA_CHANNEL = 2;
         public const int NETWORK_CHECK_RATE = 10; // ms
 
+        // Home requests, sent as value packets under their own keys
+        public const string PEEK_NAME = "/peek/";
+        public const string OFFICE_DOORBELL_NAME = "/officedoorbell/";
+        public const int PEEK_DURATION = 5; // s of office video at the fast frame rate
+
         // Video network constants
         public enum VIDEO_PROTOCOLS {RAW, JPEG};
         public const int BYTES_PER_PIXEL = 3;

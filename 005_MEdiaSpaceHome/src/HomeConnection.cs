@@ -14,8 +14,6 @@ namespace MEdiaSpaceHome {
   public class HomeConnection : IDisposable {
     private const int CONNECT_TIMEOUT = 5000;   // ms
     private const string FILE_TRANSFER_NAME = "/filetransfer/";
-    private const string PEEK_NAME = "/peek/";
-    private const string OFFICE_DOORBELL_NAME = "/officedoorbell/";
 
     public event EventHandler Connected;
     public event DisconnectedHandler Disconnected;
@@ -30,6 +28,14 @@ namespace MEdiaSpaceHome {
     public event PhoneLockedHandler PhoneLocked;
     internal event HomePacketHandler HomePacketReceived;
     internal event VideoMessageHandler VideoMessageReceived;
+
+    /// <summary>
+    /// Core's HomeVideoConfigurationChanged, for a change made here as for one made at the office.
+    /// </summary>
+    public event Variables.VideoConfigurationChangeHandler HomeVideoConfigurationChanged {
+      add { this.variables.HomeVideoConfigurationChanged += value; }
+      remove { this.variables.HomeVideoConfigurationChanged -= value; }
+    }
 
     private Variables variables = new Variables();
     private System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
@@ -202,11 +208,11 @@ namespace MEdiaSpaceHome {
     #region Home requests: value packets under their own keys, tagged with the sender's identity
 
     public void TriggerPeek() {
-      SendHomePacket(PEEK_NAME);
+      SendHomePacket(Constants.PEEK_NAME);
     }
 
     public void RingOfficeDoorbell() {
-      SendHomePacket(OFFICE_DOORBELL_NAME);
+      SendHomePacket(Constants.OFFICE_DOORBELL_NAME);
     }
 
     public void CancelTransferRequest(string path, string reason) {

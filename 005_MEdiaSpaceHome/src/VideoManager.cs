@@ -25,6 +25,7 @@ namespace MEdiaSpaceHome {
     private Size size;
     private double captureRate;
     private double transmitRate;
+    private bool fast = false;    // the window sets the fast rate during a call (and while disconnected)
     private int compression;
     private Protocol protocol = Protocol.JPEG;
     private bool transmitting = false;
@@ -43,6 +44,7 @@ namespace MEdiaSpaceHome {
       this.compression = compression;
       this.AwayOverlay = new Bitmap(size.Width, size.Height);   // blank until an away picture is chosen
       this.conn.VideoMessageReceived += new VideoMessageHandler(conn_VideoMessageReceived);
+      this.conn.HomeVideoConfigurationChanged += new Variables.VideoConfigurationChangeHandler(conn_HomeVideoConfigurationChanged);
     }
 
     /// <summary>
@@ -72,6 +74,7 @@ namespace MEdiaSpaceHome {
 
     public void SetTransmitRate(double rate) {
       this.transmitRate = rate;
+      this.fast = (rate != Properties.Settings.Default.HomeFrameRateSlow);
     }
 
     public void SetProtocol(Protocol protocol) {
@@ -108,6 +111,10 @@ namespace MEdiaSpaceHome {
         if (FrameTransmitted != null) FrameTransmitted(this, frame);
       }
       if (LocalFrameReceived != null) LocalFrameReceived(this, image);
+    }
+
+    private void conn_HomeVideoConfigurationChanged(Constants.VIDEO_PROTOCOLS protocol, int compression, double frameRateSlow, double frameRateFast) {
+      this.transmitRate = this.fast ? frameRateFast : frameRateSlow;
     }
 
     private void conn_VideoMessageReceived(object message) {

@@ -37,6 +37,7 @@ namespace MEdiaSpaceHome.Tests {
       MEdiaSpaceCore.Properties.Settings.Default.Reset();
       Properties.Settings.Default.Reset();
       Properties.Settings.Default.HomeFrameRateSlow = 5;
+      Properties.Settings.Default.ConnectOnStart = false;
       Console.SetIn(this.input);
       if (office) {
         Console.SetOut(this.output);
@@ -329,15 +330,45 @@ namespace MEdiaSpaceHome.Tests {
       Assert.AreEqual("/officedoorbell/", this.home.Log);
     }
 
+    private static Control Field(Form panel, string name) {
+      return (Control)panel.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+    }
+
     [Test]
-    public void SettingsDialogChangesTheOfficeFrameRate() {
+    public void SettingsDialogChangesTheOfficeAndTheHomeVideoAtOnce() {
       Connect();
       Answer("MEdia Space Settings", delegate(Form panel) {
-        ((Control)panel.GetType().GetField("officeFrameRateSlowField", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).Text = "7";
+        Field(panel, "officeFrameRateSlowField").Text = "7";
+        Field(panel, "homeFrameRateSlowField").Text = "2";
+        ((TrackBar)Field(panel, "homeCompressionSlider")).Value = 10;
         ((Button)panel.AcceptButton).PerformClick();
       });
       Click(this.home, "btnTools");
       WaitFor(delegate { return (double)this.office.Get("_videoWrapper._frameRate") == 7; });
+      Assert.AreEqual(2, this.home.Get("video.transmitRate"));
+      Assert.AreEqual(10, this.home.Get("video.compression"));
+      Assert.AreEqual(2, Properties.Settings.Default.HomeFrameRateSlow);
+    }
+
+    [Test]
+    public void DoorbellButtonRingsAtTheOffice() {
+      Connect();
+      Click(this.home, "btnDoorbell");
+      WaitFor(delegate { return Text(this.office, "chatOutputBox").Contains("MEdia Space: The home rang the doorbell."); });
+    }
+
+    [Test]
+    public void PeekSpeedsTheOfficeVideoForAWhileUnlessACallIsOn() {
+      Connect();
+      this.home.Call("", "pbIncoming_DoubleClick", null, null);
+      WaitFor(delegate { return (double)this.office.Get("_videoWrapper._frameRate") == 15; });
+      WaitFor(delegate { return (double)this.office.Get("_videoWrapper._frameRate") == 0.333; });
+      this.office.Call("", "audioWrapper_CallConnected", true);
+      this.home.Call("", "pbIncoming_DoubleClick", null, null);
+      WaitFor(delegate { return (DateTime)this.office.Get("_peekEnd") != DateTime.MinValue; });
+      WaitFor(delegate { return (DateTime)this.office.Get("_peekEnd") == DateTime.MinValue; });
+      Thread.Sleep(100);
+      Assert.AreEqual(15, this.office.Get("_videoWrapper._frameRate"));
     }
 
     [Test]

@@ -37,9 +37,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("320, 240")]
         public global::System.Drawing.Size HomeCaptureSize {
             get {
                 return ((global::System.Drawing.Size)(this["HomeCaptureSize"]));
@@ -49,21 +47,17 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("10")]
-        public double HomeCaptureRate {
+        public float HomeCaptureRate {
             get {
-                return ((double)(this["HomeCaptureRate"]));
+                return ((float)(this["HomeCaptureRate"]));
             }
             set {
                 this["HomeCaptureRate"] = value;
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("50")]
         public int HomeCompression {
             get {
                 return ((int)(this["HomeCompression"]));
@@ -73,9 +67,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("1")]
         public int HomeProtocol {
             get {
                 return ((int)(this["HomeProtocol"]));
@@ -85,9 +77,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0.333")]
         public double HomeFrameRateSlow {
             get {
                 return ((double)(this["HomeFrameRateSlow"]));
@@ -97,9 +87,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("15")]
         public double HomeFrameRateFast {
             get {
                 return ((double)(this["HomeFrameRateFast"]));
@@ -121,9 +109,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool InterfaceKitFirst {
             get {
                 return ((bool)(this["InterfaceKitFirst"]));
@@ -133,9 +119,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("31246")]
         public int InterfaceKitSerial {
             get {
                 return ((int)(this["InterfaceKitSerial"]));
@@ -157,9 +141,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool ConnectOnStart {
             get {
                 return ((bool)(this["ConnectOnStart"]));
@@ -229,9 +211,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool MotionSensorFlash {
             get {
                 return ((bool)(this["MotionSensorFlash"]));
@@ -253,9 +233,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool MotionSensorFocus {
             get {
                 return ((bool)(this["MotionSensorFocus"]));
@@ -265,9 +243,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool MotionSensorSound {
             get {
                 return ((bool)(this["MotionSensorSound"]));
@@ -277,9 +253,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("bubble.wav")]
         public string MotionSensorSoundFile {
             get {
                 return ((string)(this["MotionSensorSoundFile"]));
@@ -289,9 +263,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int MotionSensorPort {
             get {
                 return ((int)(this["MotionSensorPort"]));
@@ -301,9 +273,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool DoorbellSound {
             get {
                 return ((bool)(this["DoorbellSound"]));
@@ -313,9 +283,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("buzzer.wav")]
         public string DoorbellSoundFile {
             get {
                 return ((string)(this["DoorbellSoundFile"]));
@@ -325,9 +293,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool DoorbellFlash {
             get {
                 return ((bool)(this["DoorbellFlash"]));
@@ -349,9 +315,7 @@ namespace MEdiaSpaceHome.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool DoorbellFocus {
             get {
                 return ((bool)(this["DoorbellFocus"]));

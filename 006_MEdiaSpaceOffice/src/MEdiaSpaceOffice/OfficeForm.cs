@@ -41,6 +41,7 @@ namespace MEdiaSpaceOffice
         private MeldaRel.SharedPhidgets.ConnectionManager _connectionManager = null;
         private MeldaRel.SharedPhidgets.InterfaceKit _interfaceKit = null;
         private bool _isDragging = false;
+        private DateTime _peekEnd = DateTime.MinValue;
 
         /// <summary>
         /// Required designer variable.
@@ -247,6 +248,32 @@ namespace MEdiaSpaceOffice
         // handle any pending environmental messages
             lock (_variables)
             while ((message = _valueStream.DequeueMessage(0)) != null)
+                HandleIncomingValueMessage(message);
+
+        // end a peek once its time is up
+            if (_peekEnd != DateTime.MinValue && DateTime.Now >= _peekEnd)
+            {
+                _peekEnd = DateTime.MinValue;
+                if (!_talking)
+                    _videoWrapper.SetFramerate(_variables.officeFrameRateSlow);
+            }
+        }
+
+        private void HandleIncomingValueMessage(object message)
+        {
+            ValuePacket packet = message as ValuePacket;
+            if (packet != null && packet.key == Constants.OFFICE_DOORBELL_NAME)
+            {
+                AddChatMessage("MEdia Space", "The home rang the doorbell.");
+                BeginInvoke(new MethodInvoker(Activate));
+            }
+            else if (packet != null && packet.key == Constants.PEEK_NAME)
+            {
+            // the home takes a look: the office's video at the fast frame rate for a while
+                _videoWrapper.SetFramerate(_variables.officeFrameRateFast);
+                _peekEnd = DateTime.Now.AddSeconds(Constants.PEEK_DURATION);
+            }
+            else
                 _variables.HandleIncomingMessage(message);
         }
 
