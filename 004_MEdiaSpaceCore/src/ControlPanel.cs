@@ -194,6 +194,23 @@ namespace MEdiaSpaceCore
             acceptButton.Focus();
             validFields = true;
 
+            // A field left empty, or given pasted text, holds no number: it is reported and
+            // focused, and nothing is saved.
+            foreach (TextBox field in new TextBox[] { doorMotorDelayField, homeDoorbellFlashDelayField, homeFrameRateFastField, homeFrameRateSlowField, homeMotionSensorFlashDelayField, interfaceKitSerialField, officeFrameRateFastField, officeFrameRateSlowField, homeCaptureRateField, officeCaptureRateField })
+            {
+                double number;
+                int serial;
+                if (validFields && !(field == interfaceKitSerialField ? Int32.TryParse(field.Text, out serial) : Double.TryParse(field.Text, out number)))
+                {
+                    validFields = false;
+                    // Every number field lies in a group box on one of the tabs
+                    tabControl1.SelectedTab = (TabPage)field.Parent.Parent;
+                    field.Focus();
+                    field.SelectAll();
+                    MessageBox.Show(this, "Please enter a number in this field.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+            }
+
             if (validFields)
             {
                 Properties.Settings settings = Properties.Settings.Default;

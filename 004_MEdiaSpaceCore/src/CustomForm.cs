@@ -78,8 +78,11 @@ namespace MEdiaSpaceCore
 
             if (image == null || image.Height == 0)
             {
-                // Just clear the picture box
+                // Just clear the picture box, and release the image it showed
+                Image shownImage = pbox.Image;
                 pbox.Image = null;
+                if (shownImage != null)
+                    shownImage.Dispose();
                 return;
             }
 
@@ -108,8 +111,11 @@ namespace MEdiaSpaceCore
             graph.DrawImage(image, new Rectangle(0, 0, newWidth, newHeight), new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
             graph.Dispose();
 
-            // Stick new image to the picture box
+            // Stick new image to the picture box, and release the one it replaces
+            Image oldImage = pbox.Image;
             pbox.Image = newImage;
+            if (oldImage != null)
+                oldImage.Dispose();
         }
 
         protected void DisplayTextInControl(Control control, String text)

@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using GT.Net;
 
 
@@ -31,10 +35,10 @@ namespace MEdiaSpaceCore
         /// <summary>
         /// Creates a marshaller.
         /// </summary>
-        /// <returns>The .NET Serializing marshaller.</returns>
+        /// <returns>The .NET Serializing marshaller, reading back only the types that the sites send.</returns>
         public override IMarshaller CreateMarshaller()
         {
-            return new GT.Net.DotNetSerializingMarshaller();
+            return new MEdiaSpaceMarshaller();
         }
         /// <summary>
         /// Creates the connectors.
@@ -68,6 +72,33 @@ namespace MEdiaSpaceCore
         public override Client BuildClient()
         {
             return new Client(this);
+        }
+    }
+
+    /// <summary>
+    /// The .NET serializing marshaller, reading back only the types of the messages that the sites
+    /// send: a message holding any other type is refused before that type is made.
+    /// </summary>
+    public class MEdiaSpaceMarshaller : DotNetSerializingMarshaller
+    {
+        private static readonly Type[] messageTypes = { typeof(SessionMessage), typeof(SessionAction), typeof(ValuePacket), typeof(VideoFrame), typeof(Constants.VIDEO_PROTOCOLS), typeof(System.Drawing.Size) };
+
+        public override object Unmarshal(byte[] bytes)
+        {
+            BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new MessageTypesBinder();
+            return formatter.Deserialize(new MemoryStream(bytes));
+        }
+
+        private class MessageTypesBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (Type type in messageTypes)
+                    if (type.FullName == typeName && type.Assembly.GetName().Name == new AssemblyName(assemblyName).Name)
+                        return type;
+                throw new SerializationException("Messages holding " + typeName + " are not read.");
+            }
         }
     }
 }

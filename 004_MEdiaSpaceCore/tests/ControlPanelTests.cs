@@ -108,5 +108,36 @@ namespace MEdiaSpaceCore
             Assert.IsTrue(Find<RadioButton>("homeCaptureSize640x480Radio").Checked);
             Assert.IsTrue(Find<RadioButton>("officeRawRadio").Checked);
         }
+
+        [Test]
+        public void AcceptReportsAFieldWithNoNumberAndSavesNothing()
+        {
+            Open();
+            double delay = settings.doormotordelay;
+            Find<TextBox>("doorMotorDelayField").Text = (delay + 1).ToString();
+            Find<TextBox>("homeFrameRateSlowField").Text = "";
+            string shown = null;
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+            answer.Interval = 50;
+            answer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form != panel)
+                    {
+                        answer.Stop();
+                        shown = form.Text;
+                        form.Close();
+                        return;
+                    }
+            };
+            answer.Start();
+            Find<Button>("acceptButton").PerformClick();
+            answer.Stop();
+            Assert.AreEqual(panel.Text, shown);
+            Assert.AreEqual(DialogResult.None, panel.DialogResult);
+            Assert.AreSame(Find<TextBox>("homeFrameRateSlowField"), panel.ActiveControl);
+            settings.Reload();
+            Assert.AreEqual(delay, settings.doormotordelay);
+        }
     }
 }

@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization;
 using System.Threading;
+using System.Windows.Forms;
+using GT.Net;
 using NUnit.Framework;
 
 namespace MEdiaSpaceCore
@@ -58,6 +61,45 @@ namespace MEdiaSpaceCore
             video.ImageReceived += delegate(Image image) { got = image; };
             video.HandleIncomingMessage(new VideoFrame(sent, Constants.VIDEO_PROTOCOLS.RAW, 0, 7));
             Assert.AreEqual(Color.FromArgb(10, 200, 30), ((Bitmap)got).GetPixel(4, 2));
+        }
+
+        [Test]
+        public void TheSitesMessagesPassTheMarshallerAndNoOtherType()
+        {
+            IMarshaller marshaller = new MEdiaSpaceClientConfiguration().CreateMarshaller();
+            object[] sent = { new SessionMessage(3, SessionAction.Left), new ValuePacket("officecapturesize", new Size(160, 120)),
+                new ValuePacket("file.txt", new object[] { 3, "data", 0L, new byte[] { 1, 2 }, 2L }), new VideoFrame(new Bitmap(4, 3), Constants.VIDEO_PROTOCOLS.JPEG, 50, 3) };
+            foreach (object message in sent)
+                Assert.AreEqual(message.GetType(), marshaller.Unmarshal(marshaller.Marshal(message)).GetType());
+            Assert.AreEqual(new Size(160, 120), ((ValuePacket)marshaller.Unmarshal(marshaller.Marshal(sent[1]))).value);
+            Assert.AreEqual(new byte[] { 1, 2 }, ((object[])((ValuePacket)marshaller.Unmarshal(marshaller.Marshal(sent[2]))).value)[3]);
+            Assert.Throws<SerializationException>(delegate { marshaller.Unmarshal(marshaller.Marshal(new ValuePacket("list", new List<string>()))); });
+        }
+
+        private class FrameForm : CustomForm
+        {
+            public readonly PictureBox box = new PictureBox();
+
+            public void ShowFrame(Image frame)
+            {
+                DisplayImageInPictureBox(box, frame);
+            }
+        }
+
+        [Test]
+        public void AFrameShownReleasesThePictureItReplaces()
+        {
+            using (FrameForm form = new FrameForm())
+            {
+                form.box.Size = new Size(40, 30);
+                form.ShowFrame(new Bitmap(8, 6));
+                Image first = form.box.Image;
+                form.ShowFrame(new Bitmap(8, 6));
+                Assert.Throws<ArgumentException>(delegate { Console.Write(first.Width); });
+                Image second = form.box.Image;
+                form.ShowFrame(null);
+                Assert.Throws<ArgumentException>(delegate { Console.Write(second.Width); });
+            }
         }
 
         [Test]
