@@ -635,7 +635,7 @@ namespace MEdiaSpaceHome {
 
       // notify user of successful connection
       AddSystemMessage(string.Format("Connected to Office at {0}.", this.conn.ConnectedIP));
-      this.btnConnect.Image = Properties.Resources.disconnected;
+      this.btnConnect.Image = Properties.Resources.connected;
       this.btnConnect.Text = "Disconnect";
       this.toolTip1.SetToolTip(this.btnConnect, "Now CONNECTED - click here to disconnect.");
       this.btnPhone.Enabled = this.audio.IsAvailable;
@@ -655,7 +655,7 @@ namespace MEdiaSpaceHome {
 
       // notify user of disconnection
       ThreadSafeCall(this.pbIncoming, "Image", Properties.Resources.notconnected);
-      ThreadSafeCall(this.btnConnect, "Image", Properties.Resources.connected);
+      ThreadSafeCall(this.btnConnect, "Image", Properties.Resources.disconnected);
       ThreadSafeCall(this.btnConnect, "Text", "Connect");
       ThreadSafeCall(this.toolTip1, "SetToolTip", this.btnConnect, "Now DISCONNECTED - click here to connect.");
 
@@ -766,18 +766,22 @@ namespace MEdiaSpaceHome {
 
     private void video_LocalFrameReceived(object sender, Bitmap frame) {
       if (!conn.IsConnected) {
-        Graphics g = Graphics.FromImage(frame);
-        float scale = (((float)frame.Width) / 160.0F);
-        g.DrawString(DateTime.Now.ToString("h:mm:ss"), new Font(FontFamily.GenericSansSerif, 7 * scale), Brushes.Orange, new PointF(2 * scale, 2 * scale));
+        using (Graphics g = Graphics.FromImage(frame)) {
+          float scale = (((float)frame.Width) / 160.0F);
+          using (Font font = new Font(FontFamily.GenericSansSerif, 7 * scale))
+            g.DrawString(DateTime.Now.ToString("h:mm:ss"), font, Brushes.Orange, new PointF(2 * scale, 2 * scale));
+        }
         this.pbOutgoing.Image = frame;
       }
     }
 
     private void video_FrameTransmitted(object sender, Bitmap frame) {
       if (conn.IsConnected) {
-        Graphics g = Graphics.FromImage(frame);
-        float scale = (((float)frame.Width) / 160.0F);
-        g.DrawString(DateTime.Now.ToString("h:mm:ss"), new Font(FontFamily.GenericSansSerif, 7 * scale), Brushes.Orange, new PointF(2 * scale, 2 * scale));
+        using (Graphics g = Graphics.FromImage(frame)) {
+          float scale = (((float)frame.Width) / 160.0F);
+          using (Font font = new Font(FontFamily.GenericSansSerif, 7 * scale))
+            g.DrawString(DateTime.Now.ToString("h:mm:ss"), font, Brushes.Orange, new PointF(2 * scale, 2 * scale));
+        }
         this.pbOutgoing.Image = frame;
       }
     }
@@ -799,10 +803,10 @@ namespace MEdiaSpaceHome {
 
     private void audio_CallConnected(bool talking) {
       if (talking) {
-        this.btnPhone.Image = Properties.Resources.call;
+        this.btnPhone.Image = Properties.Resources.hangup;
         this.video.SetTransmitRate(Properties.Settings.Default.HomeFrameRateFast);
       } else {
-        this.btnPhone.Image = Properties.Resources.hangup;
+        this.btnPhone.Image = Properties.Resources.call;
         this.video.SetTransmitRate(Properties.Settings.Default.HomeFrameRateSlow);
       }
 
@@ -860,7 +864,7 @@ namespace MEdiaSpaceHome {
           } else {
             MessageBox.Show(this, "Timed out while attempting to connect to the specified server address.", "Connection Failed", MessageBoxButtons.OK, MessageBoxIcon.Warning);
           }
-          dlgConnecting.Hide();
+          dlgConnecting.Close();
         }
       } else {
         this.video.StopTransmitting();
@@ -1058,6 +1062,8 @@ namespace MEdiaSpaceHome {
         channel.Dispose();
         return true;
       } catch (Exception) {
+        client.Stop();
+        client.Dispose();
         return false;
       }
     }
