@@ -201,7 +201,9 @@ namespace MEdiaSpaceOffice.Tests
             Call("chatInputBox_KeyUp", null, new KeyEventArgs(Keys.Return));
             WaitFor(delegate { return Get("chatOutputBox").Text.Contains("Office: hello") && _home.Count("office message hello") == 1; });
             _home.Call("set_homeMessage", "hi");
-            WaitFor(delegate { return Get("chatOutputBox").Text.Contains("Home: hi"); });
+            _home.Call("set_homeMessage", "there");
+            WaitFor(delegate { return Get("chatOutputBox").Text.Contains("Home: there"); });
+            StringAssert.Contains("Home: hi", Get("chatOutputBox").Text);
         }
 
         [Test]
@@ -224,6 +226,18 @@ namespace MEdiaSpaceOffice.Tests
             WaitFor(delegate { return ((AudioWrapper)Field("_audioWrapper")).TargetHandle == "home"; });
             ((Button)Get("phoneButton")).PerformClick();
             WaitFor(delegate { return (bool)Field("_talking") && ((AudioWrapper)Field("_audioWrapper")).IsTalking(); });
+            ((Button)Get("phoneButton")).PerformClick();
+            WaitFor(delegate { return !(bool)Field("_talking"); });
+
+            // a call connects on the thread that starts it: the form sets its button on its own
+            Exception thrown = null;
+            Control.CheckForIllegalCrossThreadCalls = true;
+            Thread call = new Thread(delegate() { try { ((AudioWrapper)Field("_audioWrapper")).StartCall(); } catch (Exception e) { thrown = e; } });
+            call.Start();
+            call.Join();
+            Control.CheckForIllegalCrossThreadCalls = false;
+            Assert.IsNull(thrown);
+            WaitFor(delegate { return (bool)Field("_talking"); });
             ((Button)Get("phoneButton")).PerformClick();
             WaitFor(delegate { return !(bool)Field("_talking"); });
         }

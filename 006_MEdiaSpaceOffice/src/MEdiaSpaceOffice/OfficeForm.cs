@@ -141,6 +141,8 @@ namespace MEdiaSpaceOffice
 
         // set up the code to automatically advance/process the network code
             _timer = new Timer(10);
+            // each tick starts the next when it is done, so no two ticks use the client and streams at once
+            _timer.AutoReset = false;
             _timer.Elapsed += new ElapsedEventHandler(_timer_Elapsed);
             _timer.Start();
         }
@@ -211,7 +213,7 @@ namespace MEdiaSpaceOffice
         private void phoneButton_Click(object sender, EventArgs e)
         {
             // if we aren't already talking and there is a handle to call, then start the call...
-            if (!_talking && _audioWrapper.CurrentHandle() != null)
+            if (!_talking && _audioWrapper.TargetHandle != null)
             {
                 // this could take several seconds (is effectively synchronous), so we want to start it in a new thread
                 System.Threading.Thread callStarter = new System.Threading.Thread(new System.Threading.ThreadStart(_audioWrapper.StartCall));
@@ -257,6 +259,8 @@ namespace MEdiaSpaceOffice
                 if (!_talking)
                     _videoWrapper.SetFramerate(_variables.officeFrameRateSlow);
             }
+
+            _timer.Start();
         }
 
         private void HandleIncomingValueMessage(object message)
@@ -428,6 +432,13 @@ namespace MEdiaSpaceOffice
 
         private void SetPhoneButtonStatus(bool talking)
         {
+            // session and call callbacks come on other threads: the button is set on the UI thread
+            if (phoneButton.InvokeRequired)
+            {
+                BeginInvoke(new Action<bool>(SetPhoneButtonStatus), talking);
+                return;
+            }
+
             if (talking)
                 phoneButton.Image = global::MEdiaSpaceOffice.Properties.Resources.redphone_large;
             else
@@ -449,6 +460,13 @@ namespace MEdiaSpaceOffice
 
         private void AddChatMessage(string sender, string message)
         {
+            // the chat box is read and written on the UI thread, one message after another
+            if (chatOutputBox.InvokeRequired)
+            {
+                BeginInvoke(new Action<string, string>(AddChatMessage), sender, message);
+                return;
+            }
+
             DisplayTextInControl(chatOutputBox, chatOutputBox.Text + sender + ": " + message + Environment.NewLine);
 
         // whenever we're updating the chat box, we want to make sure the user is ready to keep chatting
