@@ -168,7 +168,7 @@ namespace MEdiaSpaceObremex
             // follows the actual call state.
             if (!_talking)
             {
-                if (_sd.Contains("/obremex/skypehandle"))
+                if (_sd.Contains("/melreren/skypehandle"))
                 {
                     _audioWrapper.TargetHandle = (string)_sd["/melreren/skypehandle"];
                     // StartCall runs on its own background thread, away from the UI thread.
@@ -222,6 +222,14 @@ namespace MEdiaSpaceObremex
 
         private void SetCallStatus(bool talking)
         {
+            // Audio, client and video callbacks come on their own threads: the button is set on
+            // the UI thread
+            if (phoneButton.InvokeRequired)
+            {
+                this.BeginInvoke(new Action<bool>(SetCallStatus), talking);
+                return;
+            }
+
             /* Do other UI stuff based on call status */
             if (talking)
             {

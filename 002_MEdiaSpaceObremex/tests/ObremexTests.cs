@@ -108,6 +108,18 @@ namespace MEdiaSpaceObremex
             WaitFor(delegate { return Variables.maxFPS == 15 && Get<AudioWrapper>(form, "_audioWrapper").IsTalking() && phone.Enabled; });
             phone.PerformClick();
             WaitFor(delegate { return Variables.maxFPS == 1.0 / 3.0; });
+
+            // a call's status comes on the thread that starts it: the form sets its button on its own
+            Exception thrown = null;
+            Control.CheckForIllegalCrossThreadCalls = true;
+            Thread call = new Thread(delegate() { try { Get<AudioWrapper>(form, "_audioWrapper").StartCall(); } catch (Exception e) { thrown = e; } });
+            call.Start();
+            call.Join();
+            Control.CheckForIllegalCrossThreadCalls = false;
+            Assert.IsNull(thrown);
+            WaitFor(delegate { return Variables.maxFPS == 15; });
+            phone.PerformClick();
+            WaitFor(delegate { return Variables.maxFPS == 1.0 / 3.0; });
         }
 
         [Test]
