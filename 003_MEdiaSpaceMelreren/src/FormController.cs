@@ -148,17 +148,21 @@ namespace MEdiaSpaceMelreren
 			
 			SetCallDisabled(false);
 			
-			int port = 8001;
+			int port = Convert.ToInt32(_sd["/obremex/port"]);
 			
 			TcpClient client = new TcpClient();
 			
 			try
 			{
-				client.Connect(System.Net.IPAddress.Parse(Properties.Settings.Default.OfficeAddress), port);
+				client.Connect(_sd.Connection.Host, port);
 			}
 			catch (Exception ex)
 			{
 				Console.WriteLine(ex.Message);
+				client.Close();
+				// Without the video the dictionary is closed again, and the user is told why
+				_sd.Close(false);
+				_activeForm.BeginInvoke(new MethodInvoker(delegate { MessageBox.Show(_activeForm, "Could not connect to the office's video: " + ex.Message, "Connection Failed"); }));
 				return;
 			}
 			
@@ -250,12 +254,15 @@ namespace MEdiaSpaceMelreren
 			// Button is clicked - make it disabled, open the door
 			// tell the door to open
 			setDoorEnabled(false);
-			_interfaceKit.Outputs[0].State = true;
-			System.Threading.Thread.Sleep(1000);
-			// then close the door
-			_interfaceKit.Outputs[0].State = false;
-			// make sure the button is enabled
-			setDoorEnabled(true);
+			// the door runs for its second on its own thread, so the window stays live
+			new Thread(delegate() {
+				_interfaceKit.Outputs[0].State = true;
+				System.Threading.Thread.Sleep(1000);
+				// then close the door
+				_interfaceKit.Outputs[0].State = false;
+				// make sure the button is enabled
+				setDoorEnabled(true);
+			}).Start();
 
 		}
 		

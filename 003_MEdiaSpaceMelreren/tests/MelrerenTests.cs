@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -73,10 +72,10 @@ namespace MEdiaSpaceMelreren
         public void Start()
         {
             Assembly program = typeof(FormController).Assembly;
-            ((ApplicationSettingsBase)program.GetType("MEdiaSpaceMelreren.Properties.Settings").GetProperty("Default").GetValue(null, null))["OfficeAddress"] = "127.0.0.1";
             office = new SharedDictionary();
             office.Url = "tcp://localhost:MEdiaSpace";
             office.Open(true);
+            office["/obremex/port"] = 8001;
             listener = new TcpListener(IPAddress.Loopback, 8001);
             listener.Start();
             medium = (Form)Activator.CreateInstance(program.GetType("MEdiaSpaceMelreren.MediumForm"));
@@ -125,6 +124,7 @@ namespace MEdiaSpaceMelreren
             StringWriter output = new StringWriter();
             Console.SetOut(output);
             door.PerformClick();
+            WaitFor(delegate { return door.Enabled && output.ToString().Contains("False"); });
             Assert.AreEqual("InterfaceKit output 0 = True" + Environment.NewLine + "InterfaceKit output 0 = False" + Environment.NewLine, output.ToString());
         }
 

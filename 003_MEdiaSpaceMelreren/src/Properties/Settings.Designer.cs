@@ -11,14 +11,5 @@ namespace MEdiaSpaceMelreren.Properties {
                 return defaultInstance;
             }
         }
-        
-        [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("203.0.113.10")]
-        public string OfficeAddress {
-            get {
-                return ((string)(this["OfficeAddress"]));
-            }
-        }
     }
 }
