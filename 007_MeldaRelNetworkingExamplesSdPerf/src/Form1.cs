@@ -435,12 +435,12 @@ namespace MeldaRel.Networking.Examples.SdPerfMon
 			outgoingListView.BeginUpdate();
 
 			outgoingListView.Items[0].SubItems[1].Text = outTotalPackets.ToString();
-			outgoingListView.Items[0].SubItems[2].Text = (0 == outRatePackets ? "0" : outRatePackets.ToString());
+			outgoingListView.Items[0].SubItems[2].Text = outRatePackets.ToString();
 			outgoingListView.Items[1].SubItems[1].Text = outTotalBytes.ToString();
 			outgoingListView.Items[1].SubItems[2].Text = outRateBytes.ToString();
 
 			incomingListView.Items[0].SubItems[1].Text = inTotalPackets.ToString();
-			incomingListView.Items[0].SubItems[2].Text = (0 == inRatePackets ? "0" : inRatePackets.ToString());
+			incomingListView.Items[0].SubItems[2].Text = inRatePackets.ToString();
 			incomingListView.Items[1].SubItems[1].Text = inTotalBytes.ToString();
 			incomingListView.Items[1].SubItems[2].Text = inRateBytes.ToString();
 			// Average latency per packet over the last second. For example, 3 packets totalling 90
