@@ -48,7 +48,7 @@ namespace MEdiaSpaceHome {
     private bool announce = false;
 
     public HomeConnection(HomeWindow window) {
-      this.timer.Interval = 10;
+      this.timer.Interval = Constants.NETWORK_CHECK_RATE;
       this.timer.Tick += new EventHandler(timer_Tick);
       this.variables.HomeMessageChanged += new Variables.MessageChangeHandler(variables_HomeMessageChanged);
       this.variables.OfficeMessageChanged += new Variables.MessageChangeHandler(variables_OfficeMessageChanged);

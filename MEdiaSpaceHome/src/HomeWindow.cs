@@ -472,8 +472,7 @@ namespace MEdiaSpaceHome {
       this.video.RemoteFrameReceived += new FrameReceivedHandler(video_RemoteFrameReceived);
       Console.WriteLine(Properties.Settings.Default.HomeTimeoutImage);
       if (File.Exists(Properties.Settings.Default.HomeTimeoutImage)) {
-        Image awayimg = Image.FromFile(Properties.Settings.Default.HomeTimeoutImage);
-        this.video.AwayOverlay = awayimg;
+        this.video.AwayOverlay = Image.FromFile(Properties.Settings.Default.HomeTimeoutImage);
       }
 
       // construct the audio calling thread
@@ -558,11 +557,11 @@ namespace MEdiaSpaceHome {
     #region UI utility methods
 
     private void SaveConnectionSettings(string ip) {
-      Properties.Settings.Default.LastIP = ip.ToString();
-      if (!Properties.Settings.Default.IPHistory.Contains("|" + ip.ToString() + "|")) {
+      Properties.Settings.Default.LastIP = ip;
+      if (!Properties.Settings.Default.IPHistory.Contains("|" + ip + "|")) {
         if (Properties.Settings.Default.IPHistory == string.Empty)
           Properties.Settings.Default.IPHistory = "|";
-        Properties.Settings.Default.IPHistory += ip.ToString() + "|";
+        Properties.Settings.Default.IPHistory += ip + "|";
       }
       Properties.Settings.Default.Save();
     }
@@ -857,8 +856,8 @@ namespace MEdiaSpaceHome {
           ConnectingDialog dlgConnecting = new ConnectingDialog();
           dlgConnecting.Show();
           dlgConnecting.Refresh();
-          if (conn.Connect(dlgconnect.SelectedIP.ToString(), 8080)) {
-            SaveConnectionSettings(dlgconnect.SelectedIP.ToString());
+          if (conn.Connect(dlgconnect.SelectedIP, Constants.OFFICE_PORT)) {
+            SaveConnectionSettings(dlgconnect.SelectedIP);
 
             this.video.StartTransmitting();
           } else {

@@ -111,7 +111,7 @@ namespace MEdiaSpaceHome.Tests {
 
     [SetUp]
     public void StartOffice() {
-      WaitForPort(8080);
+      WaitForPort(MEdiaSpaceCore.Constants.OFFICE_PORT);
       this.officeDomain = AppDomain.CreateDomain("HomeTests.office" + Guid.NewGuid(), null, AppDomain.CurrentDomain.SetupInformation);
       this.office = (Site)this.officeDomain.CreateInstanceAndUnwrap(typeof(Site).Assembly.FullName, typeof(Site).FullName);
       this.office.Start(true);
@@ -287,7 +287,7 @@ namespace MEdiaSpaceHome.Tests {
       this.home2 = (Site)this.home2Domain.CreateInstanceAndUnwrap(typeof(Site).Assembly.FullName, typeof(Site).FullName);
       this.home2.Start(false);
       this.home2.Setting("FileTransferFolder", folder);
-      Assert.IsTrue((bool)this.home2.Call("conn", "Connect", "127.0.0.1", 8080));
+      Assert.IsTrue((bool)this.home2.Call("conn", "Connect", "127.0.0.1", MEdiaSpaceCore.Constants.OFFICE_PORT));
     }
 
     [Test]
