@@ -45,9 +45,9 @@ namespace MEdiaSpaceOffice.Tests
             _client = new Client(new MEdiaSpaceClientConfiguration());
             _client.Start();
             ChannelDeliveryRequirements reliable = ChannelDeliveryRequirements.SessionLike;
-            _client.GetSessionStream("127.0.0.1", "8080", 0, reliable);
-            _videoStream = _client.GetObjectStream("127.0.0.1", "8080", 1, reliable);
-            IObjectStream valueStream = _client.GetObjectStream("127.0.0.1", "8080", 2, reliable);
+            _client.GetSessionStream("127.0.0.1", "8080", Constants.SESSION_CHANNEL, reliable);
+            _videoStream = _client.GetObjectStream("127.0.0.1", "8080", Constants.VIDEO_CHANNEL, reliable);
+            IObjectStream valueStream = _client.GetObjectStream("127.0.0.1", "8080", Constants.DATA_CHANNEL, reliable);
             _variables = new Variables();
             _variables.SetStream(valueStream);
             _variables.OfficeMessageChanged += delegate(string message) { _log.Enqueue("office message " + message); };
@@ -306,17 +306,17 @@ namespace MEdiaSpaceOffice.Tests
             ClientRepeater repeater = new ClientRepeater(8087);
             repeater.Start();
             Client first = new Client(new MEdiaSpaceClientConfiguration()), second = new Client(new MEdiaSpaceClientConfiguration());
-            IObjectStream a = Join(first, 0), b = Join(second, 0);
-            SessionMessage joined = (SessionMessage)Next(a);
+            IObjectStream firstStream = Join(first, Constants.SESSION_CHANNEL), secondStream = Join(second, Constants.SESSION_CHANNEL);
+            SessionMessage joined = (SessionMessage)Next(firstStream);
             Assert.AreEqual(SessionAction.Joined, joined.Action);
-            Assert.AreEqual(b.UniqueIdentity, joined.ClientId);
-            a.Send("hello");
-            Assert.AreEqual("hello", Next(a));
-            Assert.AreEqual("hello", Next(b));
+            Assert.AreEqual(secondStream.UniqueIdentity, joined.ClientId);
+            firstStream.Send("hello");
+            Assert.AreEqual("hello", Next(firstStream));
+            Assert.AreEqual("hello", Next(secondStream));
             second.Stop();
-            SessionMessage left = (SessionMessage)Next(a);
+            SessionMessage left = (SessionMessage)Next(firstStream);
             Assert.AreEqual(SessionAction.Left, left.Action);
-            Assert.AreEqual(b.UniqueIdentity, left.ClientId);
+            Assert.AreEqual(secondStream.UniqueIdentity, left.ClientId);
             repeater.Stop();
         }
     }

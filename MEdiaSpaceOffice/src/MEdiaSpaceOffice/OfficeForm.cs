@@ -88,7 +88,7 @@ namespace MEdiaSpaceOffice
             SetRemoteImage(null);
 
         // initialize the GT server
-            _server = new ClientRepeater(8080);
+            _server = new ClientRepeater(Constants.OFFICE_PORT);
             _server.Start();
 
             _client = new Client(new MEdiaSpaceClientConfiguration());
@@ -97,12 +97,12 @@ namespace MEdiaSpaceOffice
 
             ChannelDeliveryRequirements requirements = new ChannelDeliveryRequirements(Reliability.Reliable, MessageAggregation.Aggregatable, Ordering.Ordered);
 
-            _sessionStream = _client.GetSessionStream(Properties.Settings.Default.OfficeAddress, Convert.ToString(8080), 0, requirements);
+            _sessionStream = _client.GetSessionStream(Properties.Settings.Default.OfficeAddress, Convert.ToString(Constants.OFFICE_PORT), Constants.SESSION_CHANNEL, requirements);
             if (_sessionStream == null)
                 throw new Exception("Problem monitoring session state of GT# library");
         
-            _videoStream = _client.GetObjectStream(Properties.Settings.Default.OfficeAddress, Convert.ToString(8080), 1, requirements);
-            _valueStream = _client.GetObjectStream(Properties.Settings.Default.OfficeAddress, Convert.ToString(8080), 2, requirements);
+            _videoStream = _client.GetObjectStream(Properties.Settings.Default.OfficeAddress, Convert.ToString(Constants.OFFICE_PORT), Constants.VIDEO_CHANNEL, requirements);
+            _valueStream = _client.GetObjectStream(Properties.Settings.Default.OfficeAddress, Convert.ToString(Constants.OFFICE_PORT), Constants.DATA_CHANNEL, requirements);
 
             _variables.SetStream(_valueStream);
 
@@ -140,7 +140,7 @@ namespace MEdiaSpaceOffice
             _interfaceKit.SensorChangeAsynchronous += interfaceKit_SensorChangeAsynchronous;
 
         // set up the code to automatically advance/process the network code
-            _timer = new Timer(10);
+            _timer = new Timer(Constants.NETWORK_CHECK_RATE);
             // each tick starts the next when it is done, so no two ticks use the client and streams at once
             _timer.AutoReset = false;
             _timer.Elapsed += new ElapsedEventHandler(_timer_Elapsed);
@@ -180,10 +180,10 @@ namespace MEdiaSpaceOffice
                 int top = outgoingPictureBox.Top + (e.Y - _dragY);
                 int left = outgoingPictureBox.Left + (e.X - _dragX);
 
-                top = Math.Max(top, incomingPictureBox.Top + 5);
-                top = Math.Min(top, incomingPictureBox.Bottom - 5 - outgoingPictureBox.Height);
-                left = Math.Max(left, incomingPictureBox.Left + 5);
-                left = Math.Min(left, incomingPictureBox.Right - 5 - outgoingPictureBox.Width);
+                top = Math.Max(top, incomingPictureBox.Top + Constants.PBOX_MARGIN);
+                top = Math.Min(top, incomingPictureBox.Bottom - Constants.PBOX_MARGIN - outgoingPictureBox.Height);
+                left = Math.Max(left, incomingPictureBox.Left + Constants.PBOX_MARGIN);
+                left = Math.Min(left, incomingPictureBox.Right - Constants.PBOX_MARGIN - outgoingPictureBox.Width);
 
                 outgoingPictureBox.Top = top;
                 outgoingPictureBox.Left = left;

@@ -2,6 +2,8 @@ using GT.Net;
 
 using System;
 
+using MEdiaSpaceCore;
+
 namespace GT.Net
 {
     /// <summary>
@@ -18,8 +20,8 @@ namespace GT.Net
             : base(new RepeaterConfiguration(port))
         {
             this.MessageReceived += new MessageReceivedHandler(RepeatMessage);
-            this.ConnexionAdded += delegate(IConnexion connexion) { SendToAll(new SessionMessage(connexion.Identity, SessionAction.Joined), 0); };
-            this.ConnexionRemoved += delegate(IConnexion connexion) { SendToAll(new SessionMessage(connexion.Identity, SessionAction.Left), 0); };
+            this.ConnexionAdded += delegate(IConnexion connexion) { SendToAll(new SessionMessage(connexion.Identity, SessionAction.Joined), Constants.SESSION_CHANNEL); };
+            this.ConnexionRemoved += delegate(IConnexion connexion) { SendToAll(new SessionMessage(connexion.Identity, SessionAction.Left), Constants.SESSION_CHANNEL); };
         }
 
         private void RepeatMessage(object message, IConnexion connexion, byte channel)

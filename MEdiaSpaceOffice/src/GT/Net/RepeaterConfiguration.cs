@@ -25,8 +25,7 @@ namespace GT.Net
         /// <returns>a Server that is realized by the parameters contained in this configuration</returns>
         public override Server BuildServer()
         {
-            Server server = new Server(this);
-            return server;
+            return new Server(this);
         }
 
         /// <summary>
